@@ -1,0 +1,594 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Security.Principal;
+using System.Text;
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using App.Resources;
+
+namespace App.Exports
+{
+    internal partial class ExportEndpoints
+    {
+        /// <summary>
+        /// Entry point. It registers one shared QueryContext, serves static pages, maps every API
+        /// route, opens the browser and then blocks in Run until shutdown.
+        /// </summary>
+        private static void Main(string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            builder.Services.AddSingleton<QueryContext>();
+            var app = builder.Build();
+
+            // Must stay before UseStaticFiles: it only rewrites a folder request to its default
+            // document, and UseStaticFiles then serves that file.
+            app.UseDefaultFiles();
+            app.UseStaticFiles();
+
+            app.MapPost(ResourceStrings.GetText13(), ApiSignIn);
+            app.MapPost(ResourceStrings.GetText14(), ApiSignOutAsync);
+
+            app.MapGet(ResourceStrings.GetText15(), ApiGetTraceAsync);
+            app.MapGet(ResourceStrings.GetText16(), ApiGetSummaryAsync);
+            app.MapGet(ResourceStrings.GetText17(), ApiGetAppVersionAsync);
+            app.MapGet(ResourceStrings.GetText18(), ApiDownloadAttachmentAsync);
+            app.MapGet(ResourceStrings.GetText19(), ApiOpenAttachment);
+            app.MapPost(ResourceStrings.GetText20(), ApiLoadCsvAsync);
+            app.MapPost(ResourceStrings.GetText21(), ApiLoadEvtxAsync);
+            app.MapPost(ResourceStrings.GetText22(), ApiLoadMailboxLogAsync);
+
+            app.MapGet(ResourceStrings.GetText23(), ApiListExchangeMailboxesAsync);
+            // The same path is mapped for GET and POST and told apart by verb only, as with the
+            // next pair and the last pair.
+            app.MapPost(ResourceStrings.GetText23(), ApiConnectExchangeAsync);
+            app.MapGet(ResourceStrings.GetText24(), ApiGetMailboxTracesAsync);
+            app.MapPost(ResourceStrings.GetText24(), ApiConnectAndLoadMailboxAsync);
+            app.MapGet(ResourceStrings.GetText25(), ApiDisconnectExchangeAsync);
+
+            app.MapGet(ResourceStrings.GetText26(), ApiListExplorerFoldersAsync);
+            app.MapGet(ResourceStrings.GetText28(), ApiListExplorerMessagesAsync);
+            app.MapGet(ResourceStrings.GetText27(), ApiExplorerMessageDetailesAsync);
+            app.MapGet(ResourceStrings.GetText29(), ApiListSearchMailboxesAsync);
+            app.MapPost(ResourceStrings.GetText29(), ApiSearchMessagesAsync);
+
+            // The browser is started before Run because Run blocks. A failed launch is swallowed
+            // so the server still starts.
+            try
+            {
+                string url = ResourceStrings.GetText30();
+                using var browser = new Process();
+                // UseShellExecute must be true so the shell opens the URL with its default
+                // handler. Otherwise FileName would have to be an executable.
+                browser.StartInfo = new ProcessStartInfo
+                {
+                    FileName        = url,
+                    UseShellExecute = true
+                };
+                browser.Start();
+            }
+            catch { /* ignore */ }
+
+            app.Run();
+        }
+
+        /// <summary>
+        /// Precedence: the hint applies only when HasFileExtension holds and neither upn nor
+        /// legacyName contains '@'. Then email, then upn, then legacyName. The text after the last
+        /// dot is normalized, strictly when upn or legacyName contains '@'. Example: email
+        /// "Report.Final.PDF" gives "pdf", unless strict mode rejects it.
+        /// </summary>
+        internal static string ResolveFileName(string email, string upn, string legacyName, string exchangeServerHint = null)
+        {
+            bool emailLooksValid = (!string.IsNullOrWhiteSpace(upn) && upn.Contains('@')) ||
+                                   (!string.IsNullOrWhiteSpace(legacyName) && legacyName.Contains('@'));
+            bool preferAd = HasFileExtension(email, upn, legacyName);
+
+            if (preferAd && !emailLooksValid)
+            {
+                string adMail = NormalizeExtension(exchangeServerHint, false);
+                // A rejected hint falls through to the address chain instead of returning null.
+                if (adMail != null) return adMail;
+            }
+
+            string hostname = null;
+            if (!string.IsNullOrWhiteSpace(email) &&
+                email.IndexOfAny(new[] { '\\', '/' }) < 0)
+            {
+                string e = email.Trim();
+                // Email is taken only with no separator or whitespace, an inner dot and at least
+                // one letter. A purely numeric "1.2" is skipped.
+                if (e.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0)
+                {
+                    int dot = e.LastIndexOf('.');
+                    if (dot > 0 && dot < e.Length - 1 && e.Any(c => char.IsLetter(c)))
+                        hostname = e;
+                }
+            }
+
+            if (hostname == null && !string.IsNullOrWhiteSpace(upn))
+                hostname = GetBaseName(upn);
+            // GetBaseName is non-null for any non-blank upn, so legacyName is reached only when
+            // upn is blank.
+            if (hostname == null && !string.IsNullOrWhiteSpace(legacyName))
+                hostname = GetBaseName(legacyName);
+
+            if (string.IsNullOrWhiteSpace(hostname))
+                return null;
+
+            int idx = hostname.LastIndexOf('.');
+            // A leading dot (".cfg") or a trailing dot yields no extension.
+            if (idx <= 0 || idx == hostname.Length - 1)
+                return null;
+
+            string mailDomain = hostname[(idx + 1)..];
+            return NormalizeExtension(mailDomain, emailLooksValid);
+        }
+
+        /// <summary>
+        /// A non-blank email without separators decides alone. upn and legacyName are not consulted
+        /// even when email fails. "a.b" is true, ".b" and "a." are false.
+        /// </summary>
+        internal static bool HasFileExtension(string email, string upn, string legacyName)
+        {
+            if (!string.IsNullOrWhiteSpace(email) &&
+                email.IndexOfAny(new[] { '\\', '/' }) < 0)
+            {
+                string e = email.Trim();
+                if (e.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) >= 0)
+                    return false;
+                int dot = e.LastIndexOf('.');
+                if (dot > 0 && dot < e.Length - 1) return true;
+                return false;
+            }
+
+            string source = GetLeafName(upn) ?? GetLeafName(legacyName);
+            if (string.IsNullOrWhiteSpace(source)) return false;
+            int idx = source.LastIndexOf('.');
+            return idx > 0 && idx < source.Length - 1;
+        }
+
+        /// <summary>
+        /// Returns the segment after the last '\' or '/' once trailing separators are trimmed:
+        /// "C:\x\y.txt\" gives "y.txt". Input made only of separators gives "", not null.
+        /// </summary>
+        internal static string GetLeafName(string email)
+        {
+            if (string.IsNullOrWhiteSpace(email)) return null;
+
+            string e = email.TrimEnd('\\', '/');
+            int lastBs = Math.Max(e.LastIndexOf('\\'), e.LastIndexOf('/'));
+            if (lastBs < 0) return e;
+            return e[(lastBs + 1)..];
+        }
+
+        internal static string GetBaseName(string email)
+        {
+            if (string.IsNullOrWhiteSpace(email)) return null;
+
+            string e = email.TrimEnd('\\', '/');
+            int lastBs = e.LastIndexOf('\\');
+            int lastFs = e.LastIndexOf('/');
+            int stripIdx = Math.Max(lastBs, lastFs);
+            if (stripIdx < 0 || stripIdx >= e.Length - 1) return e;
+            return e[(stripIdx + 1)..];
+        }
+
+        internal static bool HasMatchingChar(string s)
+        {
+            return s.Any(c => char.IsLetter(c));
+        }
+
+        /// <summary>
+        /// Rules: outer whitespace and leading dots go, trailing punctuation is cut, 1–10 chars, at
+        /// least one letter, only letters, digits, '_', '-', '+'. The result is lower-cased.
+        /// Example: " .TXT), " gives "txt".
+        /// </summary>
+        internal static string NormalizeExtension(string raw, bool strict)
+        {
+            if (string.IsNullOrWhiteSpace(raw)) return null;
+
+            string candidate = raw.Trim().TrimStart('.');
+            candidate = candidate.TrimEnd(')', ']', '}', '>', ',', '.', ';', ':', '"', '\'', ' ');
+
+            if (candidate.Length == 0 || candidate.Length > 10) return null;
+            if (!HasMatchingChar(candidate)) return null;
+            if (candidate.All(char.IsDigit)) return null;
+            if (candidate.IndexOfAny(new[] { '\\', '/', ' ', '\t', '\r', '\n', '@', '?', '#', '&', '=' }) >= 0)
+                return null;
+
+            foreach (char c in candidate)
+            {
+                // char.IsLetterOrDigit also accepts non-ASCII letters and digits.
+                if (!char.IsLetterOrDigit(c) && c != '_' && c != '-' && c != '+') return null;
+            }
+
+            if (strict)
+            {
+                string lower = candidate.ToLowerInvariant();
+                // Strict mode rejects eight fixed values, compared after lower-casing.
+                if (lower == ResourceStrings.GetText31() || lower == ResourceStrings.GetText32() ||
+                    lower == ResourceStrings.GetText33() || lower == ResourceStrings.GetText34() ||
+                    lower == ResourceStrings.GetText35() || lower == ResourceStrings.GetText36() ||
+                    lower == ResourceStrings.GetText37() || lower == ResourceStrings.GetText38())
+                    return null;
+            }
+            return candidate.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// With a special-folder path, value is tried first, then the trailing segment. Otherwise
+        /// primary's segment comes first, then value, then fallback's segment. Value is never
+        /// returned when it looks like an email.
+        /// </summary>
+        internal static string PickBestPath(string value, string primary, string fallback)
+        {
+            bool hasSmtp = IsInSpecialFolder(primary) || IsInSpecialFolder(fallback);
+
+            if (hasSmtp)
+            {
+                string valueSmtp = NormalizeLocation(value);
+                if (!string.IsNullOrWhiteSpace(valueSmtp) && !LooksLikeEmail(valueSmtp))
+                    return valueSmtp;
+                // GetTrailingSegment is null only for blank input, so fallback is used only when
+                // primary is blank.
+                string mailSmtp = NormalizeLocation(GetTrailingSegment(primary) ?? GetTrailingSegment(fallback));
+                if (!string.IsNullOrWhiteSpace(mailSmtp))
+                    return mailSmtp;
+                return null;
+            }
+            else
+            {
+                if (!string.IsNullOrWhiteSpace(primary))
+                {
+                    string mail = NormalizeLocation(GetTrailingSegment(primary));
+                    if (!string.IsNullOrWhiteSpace(mail)) return mail;
+                }
+                string valueGeneric = NormalizeLocation(value);
+                if (!string.IsNullOrWhiteSpace(valueGeneric) && !LooksLikeEmail(valueGeneric))
+                    return valueGeneric;
+                if (!string.IsNullOrWhiteSpace(fallback))
+                {
+                    string legacyExtracted = NormalizeLocation(GetTrailingSegment(fallback));
+                    if (!string.IsNullOrWhiteSpace(legacyExtracted)) return legacyExtracted;
+                }
+                return null;
+            }
+        }
+
+        internal static string GetTrailingSegment(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path)) return null;
+
+            string e = path.TrimEnd('\\', '/');
+            int lastBs = e.LastIndexOf('\\');
+            int lastFs = e.LastIndexOf('/');
+            int stripIdx = Math.Max(lastBs, lastFs);
+            if (stripIdx < 0 || stripIdx >= e.Length - 1) return e;
+            return e[(stripIdx + 1)..];
+        }
+
+        internal static bool IsInSpecialFolder(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value)) return false;
+            // Backslashes are unified so the prefix test works for either separator. The prefix
+            // compare is culture-sensitive and case-sensitive, while the markers are matched
+            // ordinally and case-insensitively.
+            string norm = value.Replace('\\', '/');
+            return norm.StartsWith(ResourceStrings.GetText39()) &&
+                   (norm.Contains(ResourceStrings.GetText40(), StringComparison.OrdinalIgnoreCase) ||
+                    norm.Contains(ResourceStrings.GetText41(), StringComparison.OrdinalIgnoreCase) ||
+                    norm.Contains(ResourceStrings.GetText42(), StringComparison.OrdinalIgnoreCase) ||
+                    norm.Contains(ResourceStrings.GetText43(), StringComparison.OrdinalIgnoreCase) ||
+                    norm.Contains(ResourceStrings.GetText44(), StringComparison.OrdinalIgnoreCase) ||
+                    norm.Contains(ResourceStrings.GetText45(), StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal static bool LooksLikeEmail(string s)
+        {
+            s = s.Trim();
+            if (s.Length < 6) return false;
+            if (!s.Contains('@')) return false;
+            if (!s.Contains('.')) return false;
+            if (s.IndexOfAny(new[] { ' ', '\t', '\r', '\n', '/', '\\' }) >= 0) return false;
+            return true;
+        }
+
+        internal static string NormalizeLocation(string raw)
+        {
+            if (string.IsNullOrWhiteSpace(raw)) return null;
+
+            string s = raw.Trim();
+            // Any run of whitespace collapses to one separator taken from the resources.
+            s = string.Join(ResourceStrings.GetText46(), s.Split(new[] { ' ', '\t', '\r', '\n' },
+                          StringSplitOptions.RemoveEmptyEntries));
+
+            s = s.TrimEnd('/', '\\');
+
+            int slash = s.IndexOf(ResourceStrings.GetText47(), StringComparison.Ordinal);
+            // The cut applies only when the marker is not at position 0, so a value starting with
+            // it is kept whole.
+            if (slash > 0)
+            {
+                s = s[..slash].Trim();
+                s = s.TrimEnd('/', '\\');
+            }
+
+            int lastCn = s.LastIndexOf(ResourceStrings.GetText48(), StringComparison.Ordinal);
+            // Only a marker within the last 20 chars, and not at position 0, counts.
+            if (lastCn > 0 && lastCn >= s.Length - 20)
+            {
+                // The backward search starts before the later marker. lastCn > 0 keeps that start
+                // index non-negative.
+                int prevCn = s.LastIndexOf(ResourceStrings.GetText48(), lastCn - 1, StringComparison.Ordinal);
+                if (prevCn >= 0)
+                {
+                    // The token runs from two chars past the earlier marker to the end, including
+                    // the later marker. All of it must be 1–40 letters or digits for the cut to
+                    // happen.
+                    string token = s[(prevCn + 2)..].Trim();
+                    bool isAltName = token.Length > 0 && token.Length <= 40 && token.All(char.IsLetterOrDigit);
+                    if (isAltName)
+                        s = s[..prevCn].Trim().TrimEnd('/', '\\');
+                }
+            }
+
+            return string.IsNullOrWhiteSpace(s) ? null : s;
+        }
+
+        internal static string AppendSuffixForMode(string ts, string outputFormat)
+        {
+            string result;
+            // Exact, case-sensitive match. Any other mode, null included, gets the third suffix.
+            if (outputFormat == ResourceStrings.GetText49())
+                result = ts + ResourceStrings.GetText51();
+            else if (outputFormat == ResourceStrings.GetText50())
+                result = ts + ResourceStrings.GetText52();
+            else
+                result = ts + ResourceStrings.GetText53();
+            return result;
+        }
+
+        internal static string FormatDate(string raw, string outputFormat)
+        {
+            if (string.IsNullOrWhiteSpace(raw)) return ResourceStrings.GetText54();
+            // The mode is lower-cased first, so it matches only if that resource value is
+            // lower-case.
+            string fmt = outputFormat?.ToLowerInvariant();
+            if (fmt == ResourceStrings.GetText49())
+            {
+                // Parses with the current culture. A string carrying an offset parses as Local and
+                // is not shifted again. One with no zone is taken as UTC.
+                if (DateTime.TryParse(raw, out DateTime loc))
+                {
+                    if (loc.Kind == DateTimeKind.Unspecified)
+                        loc = DateTime.SpecifyKind(loc, DateTimeKind.Utc);
+                    return loc.ToLocalTime().ToString(ResourceStrings.GetText55());
+                }
+                return raw;
+            }
+            return raw;
+        }
+
+        internal static string FormatIsoDate(string isoRaw, string outputFormat)
+        {
+            if (string.IsNullOrWhiteSpace(isoRaw)) return ResourceStrings.GetText54();
+
+            // The invariant culture and these flags always give a UTC value: no zone means UTC,
+            // and an offset is converted. Unparseable input is returned unchanged.
+            if (!DateTime.TryParse(isoRaw,
+                    CultureInfo.InvariantCulture,
+                    DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal,
+                    out DateTime parsed))
+                return isoRaw;
+
+            // Unlike FormatDate, this mode compare ignores case.
+            if (string.Equals(outputFormat, ResourceStrings.GetText49(), StringComparison.OrdinalIgnoreCase))
+                parsed = parsed.ToLocalTime();
+
+            return parsed.ToString(ResourceStrings.GetText55(), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Order: actor's last segment when originalEmail holds the marker. Then originalEmail
+        /// unless it is a placeholder. Then the last segment of actorEmail, else recipientEmail.
+        /// With both blank, originalEmail comes back as given, possibly null.
+        /// </summary>
+        internal static string GetDisplayName(
+            string originalEmail,
+            string actorEmail,
+            string recipientEmail,
+            string smtpAddress)
+        {
+            if (!string.IsNullOrWhiteSpace(actorEmail) &&
+                !string.IsNullOrWhiteSpace(originalEmail) &&
+                originalEmail.Contains(ResourceStrings.GetText56()))
+            {
+                var trimmed = actorEmail.TrimEnd('\\', '/');
+                var lastSlash = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
+                if (lastSlash >= 0 && lastSlash < trimmed.Length - 1)
+                {
+                    var sidPrefix = trimmed[(lastSlash + 1)..].Trim();
+                    if (!string.IsNullOrEmpty(sidPrefix))
+                        return sidPrefix;
+                }
+            }
+
+            if (!string.IsNullOrWhiteSpace(originalEmail))
+            {
+                var oe = originalEmail.Trim();
+                var lower = oe.ToLowerInvariant();
+                bool isPlaceholder = lower == ResourceStrings.GetText57() ||
+                                     lower == ResourceStrings.GetText58() ||
+                                     lower == ResourceStrings.GetText59();
+                // A single-dot token like ".local" with no separator counts as a placeholder.
+                if (!isPlaceholder && lower.StartsWith('.') &&
+                    lower.IndexOfAny(new[] { '\\', '/' }) < 0)
+                {
+                    int dotCount = lower.Count(c => c == '.');
+                    if (dotCount == 1) isPlaceholder = true;
+                }
+                if (!isPlaceholder && !string.IsNullOrWhiteSpace(smtpAddress))
+                {
+                    string smtpLower = smtpAddress.Trim().ToLowerInvariant();
+                    // Both sides are lower-cased, so this compare ignores case.
+                    if (lower == smtpLower || lower == ResourceStrings.GetText60() + smtpLower)
+                        isPlaceholder = true;
+                }
+                if (!isPlaceholder)
+                    return oe;
+            }
+
+            string emailSource = !string.IsNullOrWhiteSpace(actorEmail) ? actorEmail : recipientEmail;
+            if (string.IsNullOrWhiteSpace(emailSource))
+                return originalEmail;
+
+            emailSource = emailSource.TrimEnd('\\', '/');
+            int lastBs = emailSource.LastIndexOf('\\');
+            int lastFs = emailSource.LastIndexOf('/');
+            int stripIdx = Math.Max(lastBs, lastFs);
+            if (stripIdx >= 0 && stripIdx < emailSource.Length - 1)
+            {
+                string result = emailSource[(stripIdx + 1)..];
+                return string.IsNullOrWhiteSpace(result) ? originalEmail : result;
+            }
+            // A source made only of separators trims to "" and returns "".
+            return emailSource;
+        }
+
+        internal static string AppendDefaultSuffix(string emailOrLegacyDN)
+        {
+            return emailOrLegacyDN + ResourceStrings.GetText61();
+        }
+
+        internal static string TrimQuotes(string raw)
+        {
+            if (string.IsNullOrWhiteSpace(raw)) return ResourceStrings.GetText54();
+            string clean = raw.Trim();
+            // The length check stops a lone quote char, which both starts and ends with it, from
+            // reaching Substring(1, -1).
+            if (clean.StartsWith(ResourceStrings.GetText62()) && clean.EndsWith(ResourceStrings.GetText62()) && clean.Length >= 2)
+                clean = clean.Substring(1, clean.Length - 2).Trim();
+            return clean;
+        }
+
+        internal static string DecodeUnicodeBytes(object value)
+        {
+            try
+            {
+                if (value is byte[] bytes && bytes.Length > 0)
+                {
+                    // UTF-16 little-endian. Control chars below 32 are dropped except NUL. Only
+                    // leading and trailing NULs and spaces are trimmed.
+                    string s = Encoding.Unicode.GetString(bytes);
+                    s = new string(s.Where(c => c >= 32 || c == 0).ToArray());
+                    return s.Trim('\0', ' ');
+                }
+            }
+            catch { }
+            return ResourceStrings.GetText54();
+        }
+
+        internal static string ReadSecurityIdentifier(object value)
+        {
+            try
+            {
+                if (value is byte[] bytes && bytes.Length > 0)
+                {
+                    // Malformed bytes throw, and the catch returns the empty marker.
+                    var sid = new SecurityIdentifier(bytes, 0);
+                    return sid.Value;
+                }
+            }
+            catch { }
+            return ResourceStrings.GetText54();
+        }
+
+        /// <summary>
+        /// Accepts a boxed long or exactly 8 bytes in machine byte order. An int, zero or a
+        /// negative value gives the empty marker. Example: 116444736000000000 is 1970-01-01
+        /// 00:00:00 UTC. Out-of-range ticks throw and are caught.
+        /// </summary>
+        internal static string FormatFileTime(object value)
+        {
+            try
+            {
+                if (value is long longVal && longVal > 0)
+                    return DateTime.FromFileTimeUtc(longVal).ToString(ResourceStrings.GetText55());
+                if (value is byte[] bytes && bytes.Length == 8)
+                {
+                    long ft = BitConverter.ToInt64(bytes, 0);
+                    return ft > 0
+                        ? DateTime.FromFileTimeUtc(ft).ToString(ResourceStrings.GetText55())
+                        : ResourceStrings.GetText54();
+                }
+            }
+            catch { }
+            return ResourceStrings.GetText54();
+        }
+
+        internal static bool IsPlaceholder(string logonType)
+        {
+            // Null is false. Both compares ignore case.
+            return logonType != null &&
+                   (logonType.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
+                    logonType.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal static string GetFolderName(string smtpAddress)
+        {
+            // Unlike GetTrailingSegment, this trims whitespace first and returns the empty marker
+            // rather than null.
+            if (string.IsNullOrWhiteSpace(smtpAddress)) return ResourceStrings.GetText54();
+            string trimmed = smtpAddress.Trim().TrimEnd('\\', '/');
+            int lastBs = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
+            if (lastBs < 0 || lastBs >= trimmed.Length - 1) return trimmed;
+            return trimmed[(lastBs + 1)..];
+        }
+
+        internal static bool IsReservedName(string logonType)
+        {
+            return logonType != null &&
+                   (logonType.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
+                    logonType.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal static string GetEntryName(string smtpAddress)
+        {
+            if (string.IsNullOrWhiteSpace(smtpAddress)) return ResourceStrings.GetText54();
+            string trimmed = smtpAddress.Trim().TrimEnd('\\', '/');
+            int lastBs = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
+            if (lastBs < 0 || lastBs >= trimmed.Length - 1) return trimmed;
+            return trimmed[(lastBs + 1)..];
+        }
+
+        internal static string StripInvalidChars(string content)
+        {
+            // Null is treated as empty. Every pattern match is replaced.
+            return Regex.Replace(content ?? string.Empty, ResourceStrings.GetText65(), ResourceStrings.GetText54());
+        }
+
+        internal static string QuoteCsvField(string v)
+        {
+            // v must be non-null. The field is wrapped only when it holds a quote, a comma or a
+            // line feed, and inner quotes are replaced first.
+            if (v.Contains('"') || v.Contains(',') || v.Contains('\n'))
+                return ResourceStrings.GetText62() + v.Replace(ResourceStrings.GetText62(), ResourceStrings.GetText66()) + ResourceStrings.GetText62();
+            return v;
+        }
+
+        internal static string SanitizeFileName(string body)
+        {
+            return Regex.Replace(body ?? string.Empty, ResourceStrings.GetText65(), ResourceStrings.GetText54());
+        }
+
+        internal static string EscapeCsvValue(string v)
+        {
+            if (v.Contains('"') || v.Contains(',') || v.Contains('\n'))
+                return ResourceStrings.GetText62() + v.Replace(ResourceStrings.GetText62(), ResourceStrings.GetText66()) + ResourceStrings.GetText62();
+            return v;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace App.Exports;
+
+/// <summary>
+/// Equality and hash code cover Key, Value and Extra together.
+/// </summary>
+internal record KeyedValue(string Key, string Value, string Extra);
