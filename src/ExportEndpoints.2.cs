@@ -251,9 +251,9 @@ internal partial class ExportEndpoints
                             // The first normalization may use the package family. Its result, or
                             // the raw prefix, or the fallback text, feeds a second pass without
                             // the package family. The value written is therefore always non-null.
-                            string resolvedPrefix = NormalizeExePrefix(item.app_exe_prefix, item.app_name, item.app_type, item.app_pkg_family) ?? item.app_exe_prefix ?? ResourceStrings.GetText54();
-                            string normalizedPrefix = NormalizeExePrefix(resolvedPrefix, item.app_name, item.app_type) ?? resolvedPrefix;
-                            string appKey = BuildAppKey(normalizedPrefix, item.app_name, item.app_type, item.app_pkg_family) ?? ResourceStrings.GetText54();
+                            string resolvedPrefix = GetDisplayName(item.app_exe_prefix, item.app_name, item.app_type, item.app_pkg_family) ?? item.app_exe_prefix ?? ResourceStrings.GetText54();
+                            string normalizedPrefix = GetDisplayName(resolvedPrefix, item.app_name, item.app_type) ?? resolvedPrefix;
+                            string appKey = ResolveFileName(normalizedPrefix, item.app_name, item.app_type, item.app_pkg_family) ?? ResourceStrings.GetText54();
 
                             idParameter.Value = item.id;
                             prefixParameter.Value = normalizedPrefix ?? ResourceStrings.GetText54();

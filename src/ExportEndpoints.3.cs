@@ -10,13 +10,15 @@ internal partial class ExportEndpoints
 {
     private sealed partial class ExportClosure
     {
+        internal QueryContext paths = null!;
+
         /// <summary>
         /// Builds one export file from the rows chosen by scope. The SQL text and its parameters
         /// are fixed first, then the same query runs once for either JSON or CSV output.
         /// </summary>
         internal async Task<IResult> ExportRecordsAsync(HttpRequest request)
         {
-            if (paths.GetDatabasePath() == null)
+            if (paths.GetTitle() == null)
             {
                 return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
             }
@@ -152,20 +154,20 @@ internal partial class ExportEndpoints
             var includeLocalized = request.Query[ResourceStrings.GetText286()] != ResourceStrings.GetText285();
             var idsOnly = request.Query[ResourceStrings.GetText287()] == ResourceStrings.GetText288();
             var naming = request.Query[ResourceStrings.GetText289()].ToString().ToLowerInvariant();
-            // Unknown naming values fall back to a default, so LocalizedColumn and LocalizeValue
+            // Unknown naming values fall back to a default, so AppendSuffixForMode and FormatDate
             // only ever get one of three values.
             if (naming != ResourceStrings.GetText49() && naming != ResourceStrings.GetText50())
             {
                 naming = ResourceStrings.GetText290();
             }
-            var firstLocalizedColumn = LocalizedColumn(ResourceStrings.GetText291(), naming);
-            var secondLocalizedColumn = LocalizedColumn(ResourceStrings.GetText292(), naming);
-            var thirdLocalizedColumn = LocalizedColumn(ResourceStrings.GetText293(), naming);
-            var fourthLocalizedColumn = LocalizedColumn(ResourceStrings.GetText294(), naming);
-            var fifthLocalizedColumn = LocalizedColumn(ResourceStrings.GetText295(), naming);
-            var sixthLocalizedColumn = LocalizedColumn(ResourceStrings.GetText296(), naming);
+            var firstLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText291(), naming);
+            var secondLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText292(), naming);
+            var thirdLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText293(), naming);
+            var fourthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText294(), naming);
+            var fifthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText295(), naming);
+            var sixthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText296(), naming);
 
-            await using var connection = new SqliteConnection(string.Concat(ResourceStrings.GetText135(), paths.GetDatabasePath()));
+            await using var connection = new SqliteConnection(string.Concat(ResourceStrings.GetText135(), paths.GetTitle()));
             await connection.OpenAsync();
 
             if (format == ResourceStrings.GetText282())
@@ -202,8 +204,8 @@ internal partial class ExportEndpoints
                         // The name falls back from the resolved name to the raw column and then to
                         // the empty-string resource. The path is worked out from this final name,
                         // so the two steps must stay in this order.
-                        var name = ResolveName(rawName, second, first, rawPath) ?? rawName ?? ResourceStrings.GetText54();
-                        var path = ResolvePath(name, second, first, rawPath) ?? ResourceStrings.GetText54();
+                        var name = GetDisplayName(rawName, second, first, rawPath) ?? rawName ?? ResourceStrings.GetText54();
+                        var path = ResolveFileName(name, second, first, rawPath) ?? ResourceStrings.GetText54();
                         if (includeNames)
                         {
                             row[ResourceStrings.GetText156()] = first;
@@ -218,12 +220,12 @@ internal partial class ExportEndpoints
                             var value4 = reader[ResourceStrings.GetText250()] as string;
                             var value5 = reader[ResourceStrings.GetText252()] as string;
                             var value6 = reader[ResourceStrings.GetText253()] as string;
-                            row[firstLocalizedColumn] = LocalizeValue(value1, naming);
-                            row[secondLocalizedColumn] = LocalizeValue(value2, naming);
-                            row[thirdLocalizedColumn] = LocalizeValue(value3, naming);
-                            row[fourthLocalizedColumn] = LocalizeValue(value4, naming);
-                            row[fifthLocalizedColumn] = LocalizeValue(value5, naming);
-                            row[sixthLocalizedColumn] = LocalizeValue(value6, naming);
+                            row[firstLocalizedColumn] = FormatDate(value1, naming);
+                            row[secondLocalizedColumn] = FormatDate(value2, naming);
+                            row[thirdLocalizedColumn] = FormatDate(value3, naming);
+                            row[fourthLocalizedColumn] = FormatDate(value4, naming);
+                            row[fifthLocalizedColumn] = FormatDate(value5, naming);
+                            row[sixthLocalizedColumn] = FormatDate(value6, naming);
                         }
                         rows.Add(row);
                     }
@@ -275,16 +277,16 @@ internal partial class ExportEndpoints
                     var second = reader[ResourceStrings.GetText157()] as string ?? ResourceStrings.GetText54();
                     var rawName = reader[ResourceStrings.GetText158()] as string;
                     var rawPath = reader[ResourceStrings.GetText159()] as string;
-                    var name = ResolveName(rawName, second, first, rawPath) ?? rawName ?? ResourceStrings.GetText54();
-                    var path = ResolvePath(name, second, first, rawPath) ?? ResourceStrings.GetText54();
+                    var name = GetDisplayName(rawName, second, first, rawPath) ?? rawName ?? ResourceStrings.GetText54();
+                    var path = ResolveFileName(name, second, first, rawPath) ?? ResourceStrings.GetText54();
                     // Non-short-circuit & is used on plain booleans here, so the result is the
                     // same as with &&.
                     if (!idsOnly & includeNames)
                     {
-                        // Text fields go through CsvEscape, but the numeric ID does not.
-                        fields.Add(CsvEscape(first));
-                        fields.Add(CsvEscape(name));
-                        fields.Add(CsvEscape(path));
+                        // Text fields go through EscapeCsvValue, but the numeric ID does not.
+                        fields.Add(EscapeCsvValue(first));
+                        fields.Add(EscapeCsvValue(name));
+                        fields.Add(EscapeCsvValue(path));
                     }
                     if (!idsOnly & includeLocalized)
                     {
@@ -294,12 +296,12 @@ internal partial class ExportEndpoints
                         var value4 = reader[ResourceStrings.GetText250()] as string;
                         var value5 = reader[ResourceStrings.GetText252()] as string;
                         var value6 = reader[ResourceStrings.GetText253()] as string;
-                        fields.Add(CsvEscape(LocalizeValue(value1, naming)));
-                        fields.Add(CsvEscape(LocalizeValue(value2, naming)));
-                        fields.Add(CsvEscape(LocalizeValue(value3, naming)));
-                        fields.Add(CsvEscape(LocalizeValue(value4, naming)));
-                        fields.Add(CsvEscape(LocalizeValue(value5, naming)));
-                        fields.Add(CsvEscape(LocalizeValue(value6, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value1, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value2, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value3, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value4, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value5, naming)));
+                        fields.Add(EscapeCsvValue(FormatDate(value6, naming)));
                     }
                     csv.AppendLine(string.Join(ResourceStrings.GetText303(), fields));
                 }

@@ -18,7 +18,7 @@ internal partial class ExportEndpoints
     /// </summary>
     public static async Task<IResult> DownloadSearchData(QueryContext context, HttpRequest request)
     {
-        if (context.GetDatabasePath() == null)
+        if (context.GetTitle() == null)
         {
             return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
         }
@@ -53,14 +53,14 @@ internal partial class ExportEndpoints
             {
                 using var document = JsonDocument.Parse(body);
                 JsonElement root = document.RootElement;
-                mode = ReadString(root, ResourceStrings.GetText309());
-                format = ReadString(root, ResourceStrings.GetText281());
-                basicOption = ReadString(root, ResourceStrings.GetText284());
-                localizedOption = ReadString(root, ResourceStrings.GetText286());
-                idsOption = ReadString(root, ResourceStrings.GetText287());
-                naming = ReadString(root, ResourceStrings.GetText289());
-                firstFilter = ReadString(root, ResourceStrings.GetText240());
-                secondFilter = ReadString(root, ResourceStrings.GetText139());
+                mode = ReadJsonStringProperty(root, ResourceStrings.GetText309());
+                format = ReadJsonStringProperty(root, ResourceStrings.GetText281());
+                basicOption = ReadJsonStringProperty(root, ResourceStrings.GetText284());
+                localizedOption = ReadJsonStringProperty(root, ResourceStrings.GetText286());
+                idsOption = ReadJsonStringProperty(root, ResourceStrings.GetText287());
+                naming = ReadJsonStringProperty(root, ResourceStrings.GetText289());
+                firstFilter = ReadJsonStringProperty(root, ResourceStrings.GetText240());
+                secondFilter = ReadJsonStringProperty(root, ResourceStrings.GetText139());
 
                 // An id array in the body takes precedence; the comma-separated text form is
                 // consulted only when no such array exists.
@@ -86,7 +86,7 @@ internal partial class ExportEndpoints
                 }
                 else
                 {
-                    string idText = ReadString(root, ResourceStrings.GetText308());
+                    string idText = ReadJsonStringProperty(root, ResourceStrings.GetText308());
                     if (!string.IsNullOrWhiteSpace(idText))
                     {
                         // Empty pieces are removed and whitespace trimmed, so input with doubled
@@ -128,7 +128,7 @@ internal partial class ExportEndpoints
         
         naming = (naming ?? ResourceStrings.GetText54()).ToLowerInvariant();
         // Naming is lowercased, and any value outside the two accepted ones becomes a single
-        // fallback, so ColumnName and ApplyNaming only ever see three values.
+        // fallback, so AppendSuffixForMode and FormatDate only ever see three values.
         if (naming != ResourceStrings.GetText49() && naming != ResourceStrings.GetText50()) naming = ResourceStrings.GetText290();
         
         List<SqliteParameter> parameters = new List<SqliteParameter>();
@@ -173,14 +173,14 @@ internal partial class ExportEndpoints
 
         // Header names are computed once per request because they depend only on naming, and the
         // JSON keys and CSV headers use the same names.
-        string firstLocalizedColumn = ColumnName(ResourceStrings.GetText291(), naming);
-        string secondLocalizedColumn = ColumnName(ResourceStrings.GetText292(), naming);
-        string thirdLocalizedColumn = ColumnName(ResourceStrings.GetText293(), naming);
-        string fourthLocalizedColumn = ColumnName(ResourceStrings.GetText294(), naming);
-        string fifthLocalizedColumn = ColumnName(ResourceStrings.GetText295(), naming);
-        string sixthLocalizedColumn = ColumnName(ResourceStrings.GetText296(), naming);
+        string firstLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText291(), naming);
+        string secondLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText292(), naming);
+        string thirdLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText293(), naming);
+        string fourthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText294(), naming);
+        string fifthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText295(), naming);
+        string sixthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText296(), naming);
 
-        await using var conn = new SqliteConnection(ResourceStrings.GetText135() + context.GetDatabasePath());
+        await using var conn = new SqliteConnection(ResourceStrings.GetText135() + context.GetTitle());
         await conn.OpenAsync();
 
         if (format == ResourceStrings.GetText282())
@@ -206,12 +206,12 @@ internal partial class ExportEndpoints
                             string secondField = rd[ResourceStrings.GetText157()] as string ?? ResourceStrings.GetText54();
                             string thirdField = rd[ResourceStrings.GetText158()] as string;
                             string fourthField = rd[ResourceStrings.GetText159()] as string;
-                            // When ResolveRaw returns null, the stored field is used, and an empty
+                            // When GetDisplayName returns null, the stored field is used, and an empty
                             // value when that is null too, so raw is never null.
-                            string raw = ResolveRaw(thirdField, secondField, firstField, fourthField) ?? thirdField ?? ResourceStrings.GetText54();
-                            // The resolved raw value, not the stored one, is what ResolveValue
+                            string raw = GetDisplayName(thirdField, secondField, firstField, fourthField) ?? thirdField ?? ResourceStrings.GetText54();
+                            // The resolved raw value, not the stored one, is what ResolveFileName
                             // receives, so changing the line above changes this column too.
-                            string value = ResolveValue(raw, secondField, firstField, fourthField) ?? ResourceStrings.GetText54();
+                            string value = ResolveFileName(raw, secondField, firstField, fourthField) ?? ResourceStrings.GetText54();
 
                             // The second stored field is only an input to the resolution above and
                             // is never written out itself.
@@ -225,12 +225,12 @@ internal partial class ExportEndpoints
                                 string fifthValue = rd[ResourceStrings.GetText252()] as string;
                                 string sixthValue = rd[ResourceStrings.GetText253()] as string;
 
-                                item[firstLocalizedColumn] = ApplyNaming(firstValue, naming);
-                                item[secondLocalizedColumn] = ApplyNaming(secondValue, naming);
-                                item[thirdLocalizedColumn] = ApplyNaming(thirdValue, naming);
-                                item[fourthLocalizedColumn] = ApplyNaming(fourthValue, naming);
-                                item[fifthLocalizedColumn] = ApplyNaming(fifthValue, naming);
-                                item[sixthLocalizedColumn] = ApplyNaming(sixthValue, naming);
+                                item[firstLocalizedColumn] = FormatDate(firstValue, naming);
+                                item[secondLocalizedColumn] = FormatDate(secondValue, naming);
+                                item[thirdLocalizedColumn] = FormatDate(thirdValue, naming);
+                                item[fourthLocalizedColumn] = FormatDate(fourthValue, naming);
+                                item[fifthLocalizedColumn] = FormatDate(fifthValue, naming);
+                                item[sixthLocalizedColumn] = FormatDate(sixthValue, naming);
                             }
 
                             rows.Add(item);
@@ -270,7 +270,7 @@ internal partial class ExportEndpoints
                     {
                         long uid = rd.GetInt64(rd.GetOrdinal(ResourceStrings.GetText155()));
                         // The id is written without escaping; every text column below goes through
-                        // EscapeCsv, and a header column is added only when a value is added for
+                        // EscapeCsvValue, and a header column is added only when a value is added for
                         // it, keeping header and rows the same width.
                         var cols = new List<string> { uid.ToString() };
                          string firstField = rd[ResourceStrings.GetText156()] as string ?? ResourceStrings.GetText54();
@@ -279,10 +279,10 @@ internal partial class ExportEndpoints
                          string fourthField = rd[ResourceStrings.GetText159()] as string;
                          // Basic fields are resolved on every row even in ids-only mode, so a null
                          // or unexpected stored value can still affect export of ids only.
-                         string raw = ResolveRaw(thirdField, secondField, firstField, fourthField) ?? thirdField ?? ResourceStrings.GetText54();
-                         string value = ResolveValue(raw, secondField, firstField, fourthField) ?? ResourceStrings.GetText54();
+                         string raw = GetDisplayName(thirdField, secondField, firstField, fourthField) ?? thirdField ?? ResourceStrings.GetText54();
+                         string value = ResolveFileName(raw, secondField, firstField, fourthField) ?? ResourceStrings.GetText54();
                          
-                         if (!idsOnly && includeBasic) { cols.Add(EscapeCsv(firstField)); cols.Add(EscapeCsv(raw)); cols.Add(EscapeCsv(value)); }
+                         if (!idsOnly && includeBasic) { cols.Add(EscapeCsvValue(firstField)); cols.Add(EscapeCsvValue(raw)); cols.Add(EscapeCsvValue(value)); }
 
                          if (!idsOnly && includeLocalized)
                          {
@@ -292,12 +292,12 @@ internal partial class ExportEndpoints
                              string fourthValue = rd[ResourceStrings.GetText250()] as string;
                              string fifthValue = rd[ResourceStrings.GetText252()] as string;
                              string sixthValue = rd[ResourceStrings.GetText253()] as string;
-                             cols.Add(EscapeCsv(ApplyNaming(firstValue, naming)));
-                             cols.Add(EscapeCsv(ApplyNaming(secondValue, naming)));
-                             cols.Add(EscapeCsv(ApplyNaming(thirdValue, naming)));
-                             cols.Add(EscapeCsv(ApplyNaming(fourthValue, naming)));
-                             cols.Add(EscapeCsv(ApplyNaming(fifthValue, naming)));
-                             cols.Add(EscapeCsv(ApplyNaming(sixthValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(firstValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(secondValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(thirdValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(fourthValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(fifthValue, naming)));
+                             cols.Add(EscapeCsvValue(FormatDate(sixthValue, naming)));
                          }
                          
                          csvBuilder.AppendLine(string.Join(ResourceStrings.GetText303(), cols));

@@ -15,13 +15,13 @@ namespace App.Exports
         {
             if (request.GetTitle() == null) return Results.BadRequest(new ErrorBody<string>(GetText160()));
 
-            IEnumerable<FileEntry> selected = request.Entries.Values.Where(IsListedEntry);
+            IEnumerable<Account> selected = request.Entries.Values.Where(FileSelectors.IsIncluded);
 
-            List<long> fileIds = selected.Select(GetEntryFileId).Distinct().ToList();
+            List<long> fileIds = selected.Select(FileSelectors.GetId).Distinct().ToList();
 
             if (fileIds.Count == 0) return Results.Ok(Array.Empty<ExtendedRecord>()); // Return empty array
 
-            await ExportAsync(request.GetTitle());
+            await SearchExportPipeline.ExportAsync(request.GetTitle());
 
             List<ExtendedRecord> records = [];
             SqliteConnection connection;
@@ -94,7 +94,7 @@ namespace App.Exports
                             }
 
                             // Create a new record with resolved friendlyName and extension as before
-                            ExtendedRecord resolvedRecord = record.Clone();
+                            ExtendedRecord resolvedRecord = record with { };
                             resolvedRecord.SetTitle(resolvedFriendly);
                             resolvedRecord.SetSummary(normExt);
 

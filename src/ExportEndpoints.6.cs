@@ -60,31 +60,7 @@ namespace App.Exports
                               exVal is int ei ? (ei > 0 ? ResourceStrings.GetText69() : (ei == 0 ? ResourceStrings.GetText342() : (reader[ResourceStrings.GetText341()]?.ToString() ?? ResourceStrings.GetText54()))) :
                               reader[ResourceStrings.GetText341()]?.ToString() ?? ResourceStrings.GetText54();
                     
-                    var bits = reader[ResourceStrings.GetText343()];
-                    long? parsedBits = null;
-                    switch (bits)
-                    {
-                        case long l: parsedBits = l; break;
-                        case int i: parsedBits = i; break;
-                        case byte b: parsedBits = b; break;
-                        case short s: parsedBits = s; break;
-                        case string str: if (long.TryParse(str, out long p)) parsedBits = p; break;
-                    }
-                    var userBits = bits?.ToString() ?? ResourceStrings.GetText54();
-                    string bittinessStr;
-                    if (!parsedBits.HasValue) bittinessStr = userBits;
-                    else
-                    {
-                        if (parsedBits.Value == 0) bittinessStr = ResourceStrings.GetText54();
-                        else
-                        {
-                            var cfls = new List<string>();
-                            if ((parsedBits.Value & 0x01L) != 0) cfls.Add(ResourceStrings.GetText67());
-                            if ((parsedBits.Value & 0x02L) != 0) cfls.Add(ResourceStrings.GetText68());
-                            if ((parsedBits.Value & 0x04L) != 0) cfls.Add(ResourceStrings.GetText69());
-                            bittinessStr = cfls.Count > 0 ? string.Join(ResourceStrings.GetText71(), cfls) : $"{ResourceStrings.GetText70()}{parsedBits.Value}";
-                        }
-                    }
+                    var (userBits, bittinessStr) = DescribeFlags(reader[ResourceStrings.GetText343()]);
                     
                     var first = reader[ResourceStrings.GetText344()]?.ToString() ?? ResourceStrings.GetText54();
                     var second = reader[ResourceStrings.GetText345()]?.ToString() ?? ResourceStrings.GetText54();
@@ -104,6 +80,40 @@ namespace App.Exports
             }
 
             return Results.Ok(new PageResult<long, List<object>>(total, rows));
+        }
+
+        /// <summary>
+        /// Gives the raw flags text and its decoded form. A numeric value of zero decodes to the
+        /// empty marker, known bits to their joined names and other bits to a prefixed number; a
+        /// value that is not numeric decodes to its raw text.
+        /// </summary>
+        internal static (string, string) DescribeFlags(object bits)
+        {
+            long? parsedBits = null;
+            switch (bits)
+            {
+                case long l: parsedBits = l; break;
+                case int i: parsedBits = i; break;
+                case byte b: parsedBits = b; break;
+                case short s: parsedBits = s; break;
+                case string str: if (long.TryParse(str, out long p)) parsedBits = p; break;
+            }
+            var userBits = bits?.ToString() ?? ResourceStrings.GetText54();
+            string bittinessStr;
+            if (!parsedBits.HasValue) bittinessStr = userBits;
+            else
+            {
+                if (parsedBits.Value == 0) bittinessStr = ResourceStrings.GetText54();
+                else
+                {
+                    var cfls = new List<string>();
+                    if ((parsedBits.Value & 0x01L) != 0) cfls.Add(ResourceStrings.GetText67());
+                    if ((parsedBits.Value & 0x02L) != 0) cfls.Add(ResourceStrings.GetText68());
+                    if ((parsedBits.Value & 0x04L) != 0) cfls.Add(ResourceStrings.GetText69());
+                    bittinessStr = cfls.Count > 0 ? string.Join(ResourceStrings.GetText71(), cfls) : $"{ResourceStrings.GetText70()}{parsedBits.Value}";
+                }
+            }
+            return (userBits, bittinessStr);
         }
     }
 }

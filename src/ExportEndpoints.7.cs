@@ -133,25 +133,25 @@ namespace App.Exports
 
                         if (includeIdentifiers)
                         {
-                            row.Add(QuoteCsvField2(reader[ResourceStrings.GetText347()] as string ?? ResourceStrings.GetText54()));
-                            row.Add(QuoteCsvField2(reader[ResourceStrings.GetText346()] as string ?? ResourceStrings.GetText54()));
+                            row.Add(QuoteCsvField(reader[ResourceStrings.GetText347()] as string ?? ResourceStrings.GetText54()));
+                            row.Add(QuoteCsvField(reader[ResourceStrings.GetText346()] as string ?? ResourceStrings.GetText54()));
                         }
 
                         if (includeOrigin)
                         {
-                            row.Add(QuoteCsvField2(reader[ResourceStrings.GetText340()] as string ?? ResourceStrings.GetText54()));
+                            row.Add(QuoteCsvField(reader[ResourceStrings.GetText340()] as string ?? ResourceStrings.GetText54()));
                         }
 
-                        row.Add(QuoteCsvField2(sessionDate));
+                        row.Add(QuoteCsvField(sessionDate));
                         row.Add(reader[ResourceStrings.GetText345()]?.ToString() ?? ResourceStrings.GetText54());
                         row.Add(reader[ResourceStrings.GetText348()]?.ToString() ?? ResourceStrings.GetText54());
                         row.Add(reader[ResourceStrings.GetText350()]?.ToString() ?? ResourceStrings.GetText54());
-                        row.Add(QuoteCsvField2(firstSid ?? ResourceStrings.GetText54()));
-                        row.Add(QuoteCsvField2(reader[ResourceStrings.GetText352()]?.ToString() ?? ResourceStrings.GetText54()));
-                        row.Add(QuoteCsvField2(secondSid ?? ResourceStrings.GetText54()));
+                        row.Add(QuoteCsvField(firstSid ?? ResourceStrings.GetText54()));
+                        row.Add(QuoteCsvField(reader[ResourceStrings.GetText352()]?.ToString() ?? ResourceStrings.GetText54()));
+                        row.Add(QuoteCsvField(secondSid ?? ResourceStrings.GetText54()));
                         row.Add(reader[ResourceStrings.GetText341()]?.ToString() ?? ResourceStrings.GetText54());
-                        row.Add(QuoteCsvField2(flagsText));
-                        row.Add(QuoteCsvField2(flagsDetail));
+                        row.Add(QuoteCsvField(flagsText));
+                        row.Add(QuoteCsvField(flagsDetail));
                     }
 
                     csvBuilder.AppendLine(string.Join(ResourceStrings.GetText303(), row));

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Security.Principal;
 using System.Text;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -14,8 +15,8 @@ namespace App.Exports
     internal partial class ExportEndpoints
     {
         /// <summary>
-        /// Entry point. It registers one shared QueryContext, serves static pages, maps every API
-        /// route, opens the browser and then blocks in Run until shutdown.
+        /// Entry point. It registers one shared QueryContext, serves static pages, opens the browser
+        /// and then blocks in Run until shutdown.
         /// </summary>
         private static void Main(string[] args)
         {
@@ -27,32 +28,6 @@ namespace App.Exports
             // document, and UseStaticFiles then serves that file.
             app.UseDefaultFiles();
             app.UseStaticFiles();
-
-            app.MapPost(ResourceStrings.GetText13(), ApiSignIn);
-            app.MapPost(ResourceStrings.GetText14(), ApiSignOutAsync);
-
-            app.MapGet(ResourceStrings.GetText15(), ApiGetTraceAsync);
-            app.MapGet(ResourceStrings.GetText16(), ApiGetSummaryAsync);
-            app.MapGet(ResourceStrings.GetText17(), ApiGetAppVersionAsync);
-            app.MapGet(ResourceStrings.GetText18(), ApiDownloadAttachmentAsync);
-            app.MapGet(ResourceStrings.GetText19(), ApiOpenAttachment);
-            app.MapPost(ResourceStrings.GetText20(), ApiLoadCsvAsync);
-            app.MapPost(ResourceStrings.GetText21(), ApiLoadEvtxAsync);
-            app.MapPost(ResourceStrings.GetText22(), ApiLoadMailboxLogAsync);
-
-            app.MapGet(ResourceStrings.GetText23(), ApiListExchangeMailboxesAsync);
-            // The same path is mapped for GET and POST and told apart by verb only, as with the
-            // next pair and the last pair.
-            app.MapPost(ResourceStrings.GetText23(), ApiConnectExchangeAsync);
-            app.MapGet(ResourceStrings.GetText24(), ApiGetMailboxTracesAsync);
-            app.MapPost(ResourceStrings.GetText24(), ApiConnectAndLoadMailboxAsync);
-            app.MapGet(ResourceStrings.GetText25(), ApiDisconnectExchangeAsync);
-
-            app.MapGet(ResourceStrings.GetText26(), ApiListExplorerFoldersAsync);
-            app.MapGet(ResourceStrings.GetText28(), ApiListExplorerMessagesAsync);
-            app.MapGet(ResourceStrings.GetText27(), ApiExplorerMessageDetailesAsync);
-            app.MapGet(ResourceStrings.GetText29(), ApiListSearchMailboxesAsync);
-            app.MapPost(ResourceStrings.GetText29(), ApiSearchMessagesAsync);
 
             // The browser is started before Run because Run blocks. A failed launch is swallowed
             // so the server still starts.
@@ -400,7 +375,7 @@ namespace App.Exports
             string originalEmail,
             string actorEmail,
             string recipientEmail,
-            string smtpAddress)
+            string smtpAddress = null)
         {
             if (!string.IsNullOrWhiteSpace(actorEmail) &&
                 !string.IsNullOrWhiteSpace(originalEmail) &&
@@ -589,6 +564,40 @@ namespace App.Exports
             if (v.Contains('"') || v.Contains(',') || v.Contains('\n'))
                 return ResourceStrings.GetText62() + v.Replace(ResourceStrings.GetText62(), ResourceStrings.GetText66()) + ResourceStrings.GetText62();
             return v;
+        }
+
+        /// <summary>
+        /// The text of a string property of a JSON object. Any other element, a missing property or
+        /// a non-string value gives the empty marker, so the caller's query-string fallback applies.
+        /// </summary>
+        internal static string ReadJsonStringProperty(JsonElement root, string name)
+        {
+            if (root.ValueKind == JsonValueKind.Object &&
+                root.TryGetProperty(name, out JsonElement value) &&
+                value.ValueKind == JsonValueKind.String)
+                return value.GetString() ?? ResourceStrings.GetText54();
+            return ResourceStrings.GetText54();
+        }
+
+        /// <summary>
+        /// The text after the last dot: "a.b.TXT" gives "TXT". Null for blank input, no dot or a
+        /// trailing dot.
+        /// </summary>
+        internal static string GetSuffixAfterDot(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name)) return null;
+            int dot = name.LastIndexOf('.');
+            if (dot < 0 || dot == name.Length - 1) return null;
+            return name[(dot + 1)..];
+        }
+
+        /// <summary>
+        /// The suffix of the path's last segment, so a dot in a folder name is not taken:
+        /// "C:\x.d\file" gives null.
+        /// </summary>
+        internal static string GetPathExtension(string path)
+        {
+            return GetSuffixAfterDot(GetLeafName(path));
         }
     }
 }

@@ -17,4 +17,39 @@ internal record ExtendedRecord(
     string Address,
     string City,
     string Region,
-    string Country);
+    string Country)
+{
+    public string Title { get; set; } = Title;
+
+    public string Summary { get; set; } = Summary;
+
+    public string GetName()
+    {
+        return Name;
+    }
+
+    public string GetCode()
+    {
+        return Code;
+    }
+
+    public string GetTitle()
+    {
+        return Title;
+    }
+
+    public string GetSummary()
+    {
+        return Summary;
+    }
+
+    public void SetTitle(string value)
+    {
+        Title = value;
+    }
+
+    public void SetSummary(string value)
+    {
+        Summary = value;
+    }
+}

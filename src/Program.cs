@@ -234,7 +234,7 @@ internal partial class ExportEndpoints
                             var decodedText = DecodeUnicodeBytes(reader[ResourceStrings.GetText349()]);
                             var firstSecurityId = ReadSecurityIdentifier(reader[ResourceStrings.GetText351()]);
                             var secondSecurityId = ReadSecurityIdentifier(reader[ResourceStrings.GetText353()]);
-                            var (flagsValue, flagsText) = DescribeFlagsText(reader[ResourceStrings.GetText343()]);
+                            var (flagsValue, flagsText) = DescribeFlags(reader[ResourceStrings.GetText343()]);
 
                             if (includeIds)
                             {
@@ -325,28 +325,28 @@ internal partial class ExportEndpoints
                     {
                         var firstSecurityId = ReadSecurityIdentifier(txtReader[ResourceStrings.GetText351()]);
                         var secondSecurityId = ReadSecurityIdentifier(txtReader[ResourceStrings.GetText353()]);
-                        var (flagsValue, flagsText) = DescribeFlagsText(txtReader[ResourceStrings.GetText343()]);
+                        var (flagsValue, flagsText) = DescribeFlags(txtReader[ResourceStrings.GetText343()]);
 
                         if (includeIds)
                         {
-                            values.Add(EscapeCsvText(txtReader[ResourceStrings.GetText346()] as string ?? ResourceStrings.GetText54()));
-                            values.Add(EscapeCsvText(txtReader[ResourceStrings.GetText347()] as string ?? ResourceStrings.GetText54()));
+                            values.Add(EscapeCsvValue(txtReader[ResourceStrings.GetText346()] as string ?? ResourceStrings.GetText54()));
+                            values.Add(EscapeCsvValue(txtReader[ResourceStrings.GetText347()] as string ?? ResourceStrings.GetText54()));
                         }
 
                         if (includeSize)
                         {
-                            values.Add(EscapeCsvText(txtReader[ResourceStrings.GetText340()] as string ?? ResourceStrings.GetText54()));
+                            values.Add(EscapeCsvValue(txtReader[ResourceStrings.GetText340()] as string ?? ResourceStrings.GetText54()));
                         }
 
                         values.Add(txtReader[ResourceStrings.GetText345()]?.ToString() ?? ResourceStrings.GetText54());
                         values.Add(txtReader[ResourceStrings.GetText348()]?.ToString() ?? ResourceStrings.GetText54());
                         values.Add(txtReader[ResourceStrings.GetText350()]?.ToString() ?? ResourceStrings.GetText54());
-                        values.Add(EscapeCsvText(firstSecurityId ?? ResourceStrings.GetText54()));
-                        values.Add(EscapeCsvText(txtReader[ResourceStrings.GetText352()]?.ToString() ?? ResourceStrings.GetText54()));
-                        values.Add(EscapeCsvText(secondSecurityId ?? ResourceStrings.GetText54()));
+                        values.Add(EscapeCsvValue(firstSecurityId ?? ResourceStrings.GetText54()));
+                        values.Add(EscapeCsvValue(txtReader[ResourceStrings.GetText352()]?.ToString() ?? ResourceStrings.GetText54()));
+                        values.Add(EscapeCsvValue(secondSecurityId ?? ResourceStrings.GetText54()));
                         values.Add(txtReader[ResourceStrings.GetText341()]?.ToString() ?? ResourceStrings.GetText54());
-                        values.Add(EscapeCsvText(flagsValue));
-                        values.Add(EscapeCsvText(flagsText));
+                        values.Add(EscapeCsvValue(flagsValue));
+                        values.Add(EscapeCsvValue(flagsText));
                     }
 
                     csvBuilder.AppendLine(string.Join(ResourceStrings.GetText303(), values));

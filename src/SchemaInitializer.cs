@@ -17,7 +17,7 @@ namespace App.Exports
         /// </summary>
         public static async Task InitializeAsync(string connectionString)
         {
-            using var connection = await SqliteConnectionFactory.OpenConnection(connectionString);
+            using var connection = await SqliteSetup.OpenConnectionAsync(connectionString);
 
             using (var command = connection.CreateCommand())
             {

@@ -136,7 +136,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
             return Microsoft.AspNetCore.Http.Results.File(csvBytes, ResourceStrings.GetText302(), csvFileName);
         }
     }
-    System.Collections.Generic.IEnumerable<string> fieldNames = Ids.Select(new System.Func<long, FileEntry>(Snapshot.FindEntry))
+    System.Collections.Generic.IEnumerable<string> fieldNames = Ids.Select(new System.Func<long, Account>(Snapshot.FindEntry))
         .Where(FileSelectors.HasFields).SelectMany(FileSelectors.GetFieldNames).Distinct();
     List<string> FilterNames = fieldNames.OrderBy(FileSelectors.OrderKey).ToList();
     using(SqliteConnection Connection = new SqliteConnection(ResourceStrings.GetText135() + Source.GetTitle()))
@@ -168,7 +168,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         string? fourthDate = Reader[ResourceStrings.GetText250()] as string;
                         string? fifthDate = Reader[ResourceStrings.GetText252()] as string;
                         string? sixthDate = Reader[ResourceStrings.GetText253()] as string;
-                        FileEntry? entry;
+                        Account? entry;
                         Source.Entries.TryGetValue(id, out entry);
                         string label = entry?.GetLabel() ?? ResourceStrings.GetText54();
                         System.Collections.Generic.List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
@@ -251,7 +251,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         string? fileName = Reader[ResourceStrings.GetText159()] as string;
                         string displayName = ExportEndpoints.GetDisplayName(path, folder, name, fileName) ?? path ?? ResourceStrings.GetText54();
                         string resolvedName = ExportEndpoints.ResolveFileName(displayName, folder, name, fileName) ?? ResourceStrings.GetText54();
-                        FileEntry? entry;
+                        Account? entry;
                         Source.Entries.TryGetValue(id, out entry);
                         string label = entry?.GetLabel() ?? ResourceStrings.GetText54();
                         System.Collections.Generic.List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
