@@ -106,8 +106,8 @@ internal partial class ExportEndpoints
                 {
                     command.CommandText = ResourceStrings.GetText143();
 
-                    // Failures of this statement are swallowed, so the later statements still run.
-                    // The two statements after it are not guarded and will throw.
+                    // Failures of this statement and the next are swallowed, so the later statements
+                    // still run. The last two statements are not guarded and will throw.
                     try
                     {
                         await command.ExecuteNonQueryAsync();
