@@ -18,7 +18,7 @@ internal partial class ExportEndpoints
     /// </summary>
     public static async Task<IResult> DownloadSearchData(QueryContext context, HttpRequest request)
     {
-        if (context.GetTitle() == null)
+        if (context.GetDatabasePath() == null)
         {
             return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
         }
@@ -180,7 +180,7 @@ internal partial class ExportEndpoints
         string fifthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText295(), naming);
         string sixthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText296(), naming);
 
-        await using var conn = new SqliteConnection(ResourceStrings.GetText135() + context.GetTitle());
+        await using var conn = new SqliteConnection(ResourceStrings.GetText135() + context.GetDatabasePath());
         await conn.OpenAsync();
 
         if (format == ResourceStrings.GetText282())

@@ -18,7 +18,7 @@ internal partial class ExportEndpoints
         /// </summary>
         internal async Task<IResult> ExportRecordsAsync(HttpRequest request)
         {
-            if (paths.GetTitle() == null)
+            if (paths.GetDatabasePath() == null)
             {
                 return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
             }
@@ -167,7 +167,7 @@ internal partial class ExportEndpoints
             var fifthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText295(), naming);
             var sixthLocalizedColumn = AppendSuffixForMode(ResourceStrings.GetText296(), naming);
 
-            await using var connection = new SqliteConnection(string.Concat(ResourceStrings.GetText135(), paths.GetTitle()));
+            await using var connection = new SqliteConnection(string.Concat(ResourceStrings.GetText135(), paths.GetDatabasePath()));
             await connection.OpenAsync();
 
             if (format == ResourceStrings.GetText282())

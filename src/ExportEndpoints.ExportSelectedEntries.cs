@@ -30,7 +30,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
     string sixthDateColumn;
     ExportSnapshot Snapshot = new ExportSnapshot();
     Snapshot.Cache = Source;
-    if(Source.GetTitle() is null)
+    if(Source.GetDatabasePath() is null)
         return Microsoft.AspNetCore.Http.Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
     Request.EnableBuffering();
     string body = ResourceStrings.GetText54();
@@ -139,7 +139,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
     System.Collections.Generic.IEnumerable<string> fieldNames = Ids.Select(new System.Func<long, Account>(Snapshot.FindEntry))
         .Where(FileSelectors.HasFields).SelectMany(FileSelectors.GetFieldNames).Distinct();
     List<string> FilterNames = fieldNames.OrderBy(FileSelectors.OrderKey).ToList();
-    using(SqliteConnection Connection = new SqliteConnection(ResourceStrings.GetText135() + Source.GetTitle()))
+    using(SqliteConnection Connection = new SqliteConnection(ResourceStrings.GetText135() + Source.GetDatabasePath()))
     {
         await Connection.OpenAsync();
         string idList = string.Join(ResourceStrings.GetText303(), Ids);

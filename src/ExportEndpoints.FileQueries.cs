@@ -13,7 +13,7 @@ namespace App.Exports
     {
         private static async Task<IResult> FileListQuery(QueryContext request)
         {
-            if (request.GetTitle() == null) return Results.BadRequest(new ErrorBody<string>(GetText160()));
+            if (request.GetDatabasePath() == null) return Results.BadRequest(new ErrorBody<string>(GetText160()));
 
             IEnumerable<Account> selected = request.Entries.Values.Where(FileSelectors.IsIncluded);
 
@@ -21,11 +21,11 @@ namespace App.Exports
 
             if (fileIds.Count == 0) return Results.Ok(Array.Empty<ExtendedRecord>()); // Return empty array
 
-            await SearchExportPipeline.ExportAsync(request.GetTitle());
+            await SearchExportPipeline.ExportAsync(request.GetDatabasePath());
 
             List<ExtendedRecord> records = [];
             SqliteConnection connection;
-            using (connection = new(GetText135() + request.GetTitle()))
+            using (connection = new(GetText135() + request.GetDatabasePath()))
             {
                 await connection.OpenAsync(); // Use async version
 
@@ -108,13 +108,13 @@ namespace App.Exports
 
         private static async Task<IResult> FileStatsQuery(QueryContext request)
         {
-            if (request.GetTitle() == null)
+            if (request.GetDatabasePath() == null)
             {
                 return Results.BadRequest(new ErrorBody<string>(GetText160()));
             }
 
             SqliteConnection connection;
-            await using (connection = new(GetText135() + request.GetTitle()))
+            await using (connection = new(GetText135() + request.GetDatabasePath()))
             {
                 await connection.OpenAsync(); // Use async version
 

@@ -3,23 +3,23 @@ using System.Collections.Generic;
 namespace App.Exports;
 
 /// <summary>
-/// Title, label and note start null and must be set before being read. Entries is created once and
-/// keyed by id.
+/// The database path, label and note start null and must be set before being read. Entries is
+/// created once and keyed by id.
 /// </summary>
 internal class QueryContext
 {
-    private string title = null!;
+    private string databasePath = null!;
     private string label = null!;
     private string note = null!;
 
-    public string GetTitle()
+    public string GetDatabasePath()
     {
-        return title;
+        return databasePath;
     }
 
-    public void SetTitle(string value)
+    public void SetDatabasePath(string value)
     {
-        title = value;
+        databasePath = value;
     }
 
     public string GetLabel()
