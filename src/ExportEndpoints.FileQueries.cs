@@ -11,23 +11,23 @@ namespace App.Exports
 {
     internal partial class ExportEndpoints
     {
-        private static async Task<IResult> FileListQuery(QueryContext request)
+        private static async Task<IResult> FileListQuery(QueryContext context)
         {
-            if (request.GetDatabasePath() == null) return Results.BadRequest(new ErrorBody<string>(GetText160()));
+            if (context.GetDatabasePath() == null) return Results.BadRequest(new ErrorBody<string>(GetText160()));
 
-            IEnumerable<Account> selected = request.Entries.Values.Where(FileSelectors.IsIncluded);
+            IEnumerable<Account> selected = context.Entries.Values.Where(FileSelectors.IsIncluded);
 
             List<long> fileIds = selected.Select(FileSelectors.GetId).Distinct().ToList();
 
-            if (fileIds.Count == 0) return Results.Ok(Array.Empty<ExtendedRecord>()); // Return empty array
+            if (fileIds.Count == 0) return Results.Ok(Array.Empty<ExtendedRecord>());
 
-            await SearchExportPipeline.ExportAsync(request.GetDatabasePath());
+            await SearchExportPipeline.ExportAsync(context.GetDatabasePath());
 
             List<ExtendedRecord> records = [];
             SqliteConnection connection;
-            using (connection = new(GetText135() + request.GetDatabasePath()))
+            using (connection = new(GetText135() + context.GetDatabasePath()))
             {
-                await connection.OpenAsync(); // Use async version
+                await connection.OpenAsync();
 
                 String idList = String.Join(GetText303(), fileIds);
 
@@ -39,12 +39,10 @@ namespace App.Exports
                     command.CommandText = sql;
 
                     SqliteDataReader reader;
-                    using (reader = await command.ExecuteReaderAsync()) // Use ExecuteReaderAsync
+                    using (reader = await command.ExecuteReaderAsync())
                     {
-                        // Use async read loop
-                        while (await reader.ReadAsync()) // Use ReadAsync
+                        while (await reader.ReadAsync())
                         {
-                            // Map data from reader
                             ExtendedRecord record = new(
                                 reader.GetInt64(reader.GetOrdinal(GetText155())),
                                 reader[GetText156()] as String,
@@ -55,7 +53,7 @@ namespace App.Exports
                                 reader[GetText250()] as String,
                                 reader[GetText180()] as String,
                                 reader[GetText248()] as String,
-                                reader[GetText251()] as String, // BIND AS STRING
+                                reader[GetText251()] as String,
                                 reader[GetText327()] as String,
                                 reader[GetText328()] as String,
                                 reader[GetText252()] as String,
@@ -93,7 +91,7 @@ namespace App.Exports
                                 normExt = null;
                             }
 
-                            // Create a new record with resolved friendlyName and extension as before
+                            // Create a new record with resolved friendlyName and extension
                             ExtendedRecord resolvedRecord = record with { };
                             resolvedRecord.SetTitle(resolvedFriendly);
                             resolvedRecord.SetSummary(normExt);
@@ -106,17 +104,17 @@ namespace App.Exports
             }
         }
 
-        private static async Task<IResult> FileStatsQuery(QueryContext request)
+        private static async Task<IResult> FileStatsQuery(QueryContext context)
         {
-            if (request.GetDatabasePath() == null)
+            if (context.GetDatabasePath() == null)
             {
                 return Results.BadRequest(new ErrorBody<string>(GetText160()));
             }
 
             SqliteConnection connection;
-            await using (connection = new(GetText135() + request.GetDatabasePath()))
+            await using (connection = new(GetText135() + context.GetDatabasePath()))
             {
-                await connection.OpenAsync(); // Use async version
+                await connection.OpenAsync();
 
                 SqliteCommand command;
                 await using (command = connection.CreateCommand())
@@ -126,9 +124,9 @@ namespace App.Exports
 
                     var byExt = new SortedDictionary<String, (int, int, int, int, int, int, int)>();
 
-                    await using (SqliteDataReader reader = await command.ExecuteReaderAsync()) // Use ExecuteReaderAsync
+                    await using (SqliteDataReader reader = await command.ExecuteReaderAsync())
                     {
-                        while (await reader.ReadAsync()) // Use async read loop
+                        while (await reader.ReadAsync())
                         {
                             String? extNorm = reader.GetString(0);
                             String basis = reader.GetString(1);
