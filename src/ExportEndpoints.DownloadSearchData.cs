@@ -14,7 +14,7 @@ namespace App.Exports;
 internal partial class ExportEndpoints
 {
     /// <summary>
-    /// 下载搜索数据为 CSV 或 JSON 格式
+    /// Downloads the search data as a CSV or JSON file.
     /// </summary>
     public static async Task<IResult> DownloadSearchData(QueryContext context, HttpRequest request)
     {
@@ -105,19 +105,19 @@ internal partial class ExportEndpoints
 
         // Each option comes from the body first and falls back to the query string only when the
         // body left it blank or whitespace.
-        if (string.IsNullOrWhiteSpace(mode)) { var queryValue = request.Query[ResourceStrings.GetText309()]; mode = queryValue.ToString(); }
+        if (string.IsNullOrWhiteSpace(mode)) mode = request.Query[ResourceStrings.GetText309()].ToString();
         mode = (mode ?? ResourceStrings.GetText54()).ToLowerInvariant();
 
-        if (string.IsNullOrWhiteSpace(format)) { var queryValue = request.Query[ResourceStrings.GetText281()]; format = queryValue.ToString(); }
+        if (string.IsNullOrWhiteSpace(format)) format = request.Query[ResourceStrings.GetText281()].ToString();
         format = (format ?? ResourceStrings.GetText54()).ToLowerInvariant();
         // Any format other than this one, including an empty one, is forced to the other value, so
         // the branch further down always has exactly two outcomes.
         if (format != ResourceStrings.GetText282()) format = ResourceStrings.GetText283();
 
-        if (string.IsNullOrWhiteSpace(basicOption)) { var queryValue = request.Query[ResourceStrings.GetText284()]; basicOption = queryValue.ToString(); }
-        if (string.IsNullOrWhiteSpace(localizedOption)) { var queryValue = request.Query[ResourceStrings.GetText286()]; localizedOption = queryValue.ToString(); }
-        if (string.IsNullOrWhiteSpace(idsOption)) { var queryValue = request.Query[ResourceStrings.GetText287()]; idsOption = queryValue.ToString(); }
-        if (string.IsNullOrWhiteSpace(naming)) { var queryValue = request.Query[ResourceStrings.GetText289()]; naming = queryValue.ToString(); }
+        if (string.IsNullOrWhiteSpace(basicOption)) basicOption = request.Query[ResourceStrings.GetText284()].ToString();
+        if (string.IsNullOrWhiteSpace(localizedOption)) localizedOption = request.Query[ResourceStrings.GetText286()].ToString();
+        if (string.IsNullOrWhiteSpace(idsOption)) idsOption = request.Query[ResourceStrings.GetText287()].ToString();
+        if (string.IsNullOrWhiteSpace(naming)) naming = request.Query[ResourceStrings.GetText289()].ToString();
 
         // Both column groups stay on unless the option equals this exact value; the comparison is
         // case-sensitive because these two options are not lowercased.
@@ -136,8 +136,8 @@ internal partial class ExportEndpoints
 
         if (mode == ResourceStrings.GetText310())
         {
-            if (string.IsNullOrWhiteSpace(firstFilter)) { var queryValue = request.Query[ResourceStrings.GetText240()]; firstFilter = queryValue.ToString(); }
-            if (string.IsNullOrWhiteSpace(secondFilter)) { var queryValue = request.Query[ResourceStrings.GetText139()]; secondFilter = queryValue.ToString(); }
+            if (string.IsNullOrWhiteSpace(firstFilter)) firstFilter = request.Query[ResourceStrings.GetText240()].ToString();
+            if (string.IsNullOrWhiteSpace(secondFilter)) secondFilter = request.Query[ResourceStrings.GetText139()].ToString();
             List<string> conditions = new List<string>();
             // Filter text goes in as a bound parameter wrapped on both sides, never spliced into
             // the command; a filter that is blank after the query fallback adds no condition at
@@ -155,8 +155,7 @@ internal partial class ExportEndpoints
             // are never merged.
             if (ids.Count == 0)
             {
-                var queryValue = request.Query[ResourceStrings.GetText308()];
-                string idText = queryValue.ToString();
+                string idText = request.Query[ResourceStrings.GetText308()].ToString();
                 if (!string.IsNullOrWhiteSpace(idText))
                 {
                     string[] parts = idText.Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries);
