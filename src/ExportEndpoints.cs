@@ -50,68 +50,68 @@ namespace App.Exports
         }
 
         /// <summary>
-        /// Precedence: the hint applies only when HasFileExtension holds and neither upn nor
-        /// legacyName contains '@'. Then email, then upn, then legacyName. The text after the last
-        /// dot is normalized, strictly when upn or legacyName contains '@'. Example: email
-        /// "Report.Final.PDF" gives "pdf", unless strict mode rejects it.
+        /// Precedence: the hint applies only when HasFileExtension holds and neither primaryPath nor
+        /// fallbackPath contains '@'. Then name, then primaryPath, then fallbackPath. The text after
+        /// the last dot is normalized, strictly when primaryPath or fallbackPath contains '@'.
+        /// Example: name "Report.Final.PDF" gives "pdf", unless strict mode rejects it.
         /// </summary>
-        internal static string ResolveFileName(string email, string upn, string legacyName, string exchangeServerHint = null)
+        internal static string ResolveFileName(string name, string primaryPath, string fallbackPath, string hint = null)
         {
-            bool emailLooksValid = (!string.IsNullOrWhiteSpace(upn) && upn.Contains('@')) ||
-                                   (!string.IsNullOrWhiteSpace(legacyName) && legacyName.Contains('@'));
-            bool preferAd = HasFileExtension(email, upn, legacyName);
+            bool strict = (!string.IsNullOrWhiteSpace(primaryPath) && primaryPath.Contains('@')) ||
+                          (!string.IsNullOrWhiteSpace(fallbackPath) && fallbackPath.Contains('@'));
+            bool hasExtension = HasFileExtension(name, primaryPath, fallbackPath);
 
-            if (preferAd && !emailLooksValid)
+            if (hasExtension && !strict)
             {
-                string adMail = NormalizeExtension(exchangeServerHint, false);
-                // A rejected hint falls through to the address chain instead of returning null.
-                if (adMail != null) return adMail;
+                string hintExtension = NormalizeExtension(hint, false);
+                // A rejected hint falls through to the name and paths instead of returning null.
+                if (hintExtension != null) return hintExtension;
             }
 
-            string hostname = null;
-            if (!string.IsNullOrWhiteSpace(email) &&
-                email.IndexOfAny(new[] { '\\', '/' }) < 0)
+            string fileName = null;
+            if (!string.IsNullOrWhiteSpace(name) &&
+                name.IndexOfAny(new[] { '\\', '/' }) < 0)
             {
-                string e = email.Trim();
-                // Email is taken only with no separator or whitespace, an inner dot and at least
+                string e = name.Trim();
+                // The name is taken only with no separator or whitespace, an inner dot and at least
                 // one letter. A purely numeric "1.2" is skipped.
                 if (e.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) < 0)
                 {
                     int dot = e.LastIndexOf('.');
                     if (dot > 0 && dot < e.Length - 1 && e.Any(c => char.IsLetter(c)))
-                        hostname = e;
+                        fileName = e;
                 }
             }
 
-            if (hostname == null && !string.IsNullOrWhiteSpace(upn))
-                hostname = GetBaseName(upn);
-            // GetBaseName is non-null for any non-blank upn, so legacyName is reached only when
-            // upn is blank.
-            if (hostname == null && !string.IsNullOrWhiteSpace(legacyName))
-                hostname = GetBaseName(legacyName);
+            if (fileName == null && !string.IsNullOrWhiteSpace(primaryPath))
+                fileName = GetBaseName(primaryPath);
+            // GetBaseName is non-null for any non-blank primaryPath, so fallbackPath is reached
+            // only when primaryPath is blank.
+            if (fileName == null && !string.IsNullOrWhiteSpace(fallbackPath))
+                fileName = GetBaseName(fallbackPath);
 
-            if (string.IsNullOrWhiteSpace(hostname))
+            if (string.IsNullOrWhiteSpace(fileName))
                 return null;
 
-            int idx = hostname.LastIndexOf('.');
+            int idx = fileName.LastIndexOf('.');
             // A leading dot (".cfg") or a trailing dot yields no extension.
-            if (idx <= 0 || idx == hostname.Length - 1)
+            if (idx <= 0 || idx == fileName.Length - 1)
                 return null;
 
-            string mailDomain = hostname[(idx + 1)..];
-            return NormalizeExtension(mailDomain, emailLooksValid);
+            string extension = fileName[(idx + 1)..];
+            return NormalizeExtension(extension, strict);
         }
 
         /// <summary>
-        /// A non-blank email without separators decides alone. upn and legacyName are not consulted
-        /// even when email fails. "a.b" is true, ".b" and "a." are false.
+        /// A non-blank name without separators decides alone. primaryPath and fallbackPath are not
+        /// consulted even when name fails. "a.b" is true, ".b" and "a." are false.
         /// </summary>
-        internal static bool HasFileExtension(string email, string upn, string legacyName)
+        internal static bool HasFileExtension(string name, string primaryPath, string fallbackPath)
         {
-            if (!string.IsNullOrWhiteSpace(email) &&
-                email.IndexOfAny(new[] { '\\', '/' }) < 0)
+            if (!string.IsNullOrWhiteSpace(name) &&
+                name.IndexOfAny(new[] { '\\', '/' }) < 0)
             {
-                string e = email.Trim();
+                string e = name.Trim();
                 if (e.IndexOfAny(new[] { ' ', '\t', '\r', '\n' }) >= 0)
                     return false;
                 int dot = e.LastIndexOf('.');
@@ -119,7 +119,7 @@ namespace App.Exports
                 return false;
             }
 
-            string source = GetLeafName(upn) ?? GetLeafName(legacyName);
+            string source = GetLeafName(primaryPath) ?? GetLeafName(fallbackPath);
             if (string.IsNullOrWhiteSpace(source)) return false;
             int idx = source.LastIndexOf('.');
             return idx > 0 && idx < source.Length - 1;
@@ -129,21 +129,21 @@ namespace App.Exports
         /// Returns the segment after the last '\' or '/' once trailing separators are trimmed:
         /// "C:\x\y.txt\" gives "y.txt". Input made only of separators gives "", not null.
         /// </summary>
-        internal static string GetLeafName(string email)
+        internal static string GetLeafName(string path)
         {
-            if (string.IsNullOrWhiteSpace(email)) return null;
+            if (string.IsNullOrWhiteSpace(path)) return null;
 
-            string e = email.TrimEnd('\\', '/');
+            string e = path.TrimEnd('\\', '/');
             int lastBs = Math.Max(e.LastIndexOf('\\'), e.LastIndexOf('/'));
             if (lastBs < 0) return e;
             return e[(lastBs + 1)..];
         }
 
-        internal static string GetBaseName(string email)
+        internal static string GetBaseName(string path)
         {
-            if (string.IsNullOrWhiteSpace(email)) return null;
+            if (string.IsNullOrWhiteSpace(path)) return null;
 
-            string e = email.TrimEnd('\\', '/');
+            string e = path.TrimEnd('\\', '/');
             int lastBs = e.LastIndexOf('\\');
             int lastFs = e.LastIndexOf('/');
             int stripIdx = Math.Max(lastBs, lastFs);
@@ -151,7 +151,7 @@ namespace App.Exports
             return e[(stripIdx + 1)..];
         }
 
-        internal static bool HasMatchingChar(string s)
+        internal static bool HasLetter(string s)
         {
             return s.Any(c => char.IsLetter(c));
         }
@@ -169,7 +169,7 @@ namespace App.Exports
             candidate = candidate.TrimEnd(')', ']', '}', '>', ',', '.', ';', ':', '"', '\'', ' ');
 
             if (candidate.Length == 0 || candidate.Length > 10) return null;
-            if (!HasMatchingChar(candidate)) return null;
+            if (!HasLetter(candidate)) return null;
             if (candidate.All(char.IsDigit)) return null;
             if (candidate.IndexOfAny(new[] { '\\', '/', ' ', '\t', '\r', '\n', '@', '?', '#', '&', '=' }) >= 0)
                 return null;
@@ -200,34 +200,34 @@ namespace App.Exports
         /// </summary>
         internal static string PickBestPath(string value, string primary, string fallback)
         {
-            bool hasSmtp = IsInSpecialFolder(primary) || IsInSpecialFolder(fallback);
+            bool inSpecialFolder = IsInSpecialFolder(primary) || IsInSpecialFolder(fallback);
 
-            if (hasSmtp)
+            if (inSpecialFolder)
             {
-                string valueSmtp = NormalizeLocation(value);
-                if (!string.IsNullOrWhiteSpace(valueSmtp) && !LooksLikeEmail(valueSmtp))
-                    return valueSmtp;
+                string normalizedValue = NormalizeLocation(value);
+                if (!string.IsNullOrWhiteSpace(normalizedValue) && !LooksLikeEmail(normalizedValue))
+                    return normalizedValue;
                 // GetTrailingSegment is null only for blank input, so fallback is used only when
                 // primary is blank.
-                string mailSmtp = NormalizeLocation(GetTrailingSegment(primary) ?? GetTrailingSegment(fallback));
-                if (!string.IsNullOrWhiteSpace(mailSmtp))
-                    return mailSmtp;
+                string segment = NormalizeLocation(GetTrailingSegment(primary) ?? GetTrailingSegment(fallback));
+                if (!string.IsNullOrWhiteSpace(segment))
+                    return segment;
                 return null;
             }
             else
             {
                 if (!string.IsNullOrWhiteSpace(primary))
                 {
-                    string mail = NormalizeLocation(GetTrailingSegment(primary));
-                    if (!string.IsNullOrWhiteSpace(mail)) return mail;
+                    string segment = NormalizeLocation(GetTrailingSegment(primary));
+                    if (!string.IsNullOrWhiteSpace(segment)) return segment;
                 }
-                string valueGeneric = NormalizeLocation(value);
-                if (!string.IsNullOrWhiteSpace(valueGeneric) && !LooksLikeEmail(valueGeneric))
-                    return valueGeneric;
+                string normalizedValue = NormalizeLocation(value);
+                if (!string.IsNullOrWhiteSpace(normalizedValue) && !LooksLikeEmail(normalizedValue))
+                    return normalizedValue;
                 if (!string.IsNullOrWhiteSpace(fallback))
                 {
-                    string legacyExtracted = NormalizeLocation(GetTrailingSegment(fallback));
-                    if (!string.IsNullOrWhiteSpace(legacyExtracted)) return legacyExtracted;
+                    string fallbackSegment = NormalizeLocation(GetTrailingSegment(fallback));
+                    if (!string.IsNullOrWhiteSpace(fallbackSegment)) return fallbackSegment;
                 }
                 return null;
             }
@@ -313,25 +313,25 @@ namespace App.Exports
             return string.IsNullOrWhiteSpace(s) ? null : s;
         }
 
-        internal static string AppendSuffixForMode(string ts, string outputFormat)
+        internal static string AppendSuffixForMode(string name, string mode)
         {
             string result;
             // Exact, case-sensitive match. Any other mode, null included, gets the third suffix.
-            if (outputFormat == ResourceStrings.GetText49())
-                result = ts + ResourceStrings.GetText51();
-            else if (outputFormat == ResourceStrings.GetText50())
-                result = ts + ResourceStrings.GetText52();
+            if (mode == ResourceStrings.GetText49())
+                result = name + ResourceStrings.GetText51();
+            else if (mode == ResourceStrings.GetText50())
+                result = name + ResourceStrings.GetText52();
             else
-                result = ts + ResourceStrings.GetText53();
+                result = name + ResourceStrings.GetText53();
             return result;
         }
 
-        internal static string FormatDate(string raw, string outputFormat)
+        internal static string FormatDate(string raw, string mode)
         {
             if (string.IsNullOrWhiteSpace(raw)) return ResourceStrings.GetText54();
             // The mode is lower-cased first, so it matches only if that resource value is
             // lower-case.
-            string fmt = outputFormat?.ToLowerInvariant();
+            string fmt = mode?.ToLowerInvariant();
             if (fmt == ResourceStrings.GetText49())
             {
                 // Parses with the current culture. A string carrying an offset parses as Local and
@@ -347,7 +347,7 @@ namespace App.Exports
             return raw;
         }
 
-        internal static string FormatIsoDate(string isoRaw, string outputFormat)
+        internal static string FormatIsoDate(string isoRaw, string mode)
         {
             if (string.IsNullOrWhiteSpace(isoRaw)) return ResourceStrings.GetText54();
 
@@ -360,41 +360,41 @@ namespace App.Exports
                 return isoRaw;
 
             // Unlike FormatDate, this mode compare ignores case.
-            if (string.Equals(outputFormat, ResourceStrings.GetText49(), StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(mode, ResourceStrings.GetText49(), StringComparison.OrdinalIgnoreCase))
                 parsed = parsed.ToLocalTime();
 
             return parsed.ToString(ResourceStrings.GetText55(), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
-        /// Order: actor's last segment when originalEmail holds the marker. Then originalEmail
-        /// unless it is a placeholder. Then the last segment of actorEmail, else recipientEmail.
-        /// With both blank, originalEmail comes back as given, possibly null.
+        /// Order: primaryPath's last segment when name holds the marker. Then name unless it is a
+        /// placeholder. Then the last segment of primaryPath, else fallbackPath. With both blank,
+        /// name comes back as given, possibly null.
         /// </summary>
         internal static string GetDisplayName(
-            string originalEmail,
-            string actorEmail,
-            string recipientEmail,
-            string smtpAddress = null)
+            string name,
+            string primaryPath,
+            string fallbackPath,
+            string hint = null)
         {
-            if (!string.IsNullOrWhiteSpace(actorEmail) &&
-                !string.IsNullOrWhiteSpace(originalEmail) &&
-                originalEmail.Contains(ResourceStrings.GetText56()))
+            if (!string.IsNullOrWhiteSpace(primaryPath) &&
+                !string.IsNullOrWhiteSpace(name) &&
+                name.Contains(ResourceStrings.GetText56()))
             {
-                var trimmed = actorEmail.TrimEnd('\\', '/');
+                var trimmed = primaryPath.TrimEnd('\\', '/');
                 var lastSlash = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
                 if (lastSlash >= 0 && lastSlash < trimmed.Length - 1)
                 {
-                    var sidPrefix = trimmed[(lastSlash + 1)..].Trim();
-                    if (!string.IsNullOrEmpty(sidPrefix))
-                        return sidPrefix;
+                    var segment = trimmed[(lastSlash + 1)..].Trim();
+                    if (!string.IsNullOrEmpty(segment))
+                        return segment;
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(originalEmail))
+            if (!string.IsNullOrWhiteSpace(name))
             {
-                var oe = originalEmail.Trim();
-                var lower = oe.ToLowerInvariant();
+                var trimmedName = name.Trim();
+                var lower = trimmedName.ToLowerInvariant();
                 bool isPlaceholder = lower == ResourceStrings.GetText57() ||
                                      lower == ResourceStrings.GetText58() ||
                                      lower == ResourceStrings.GetText59();
@@ -405,37 +405,37 @@ namespace App.Exports
                     int dotCount = lower.Count(c => c == '.');
                     if (dotCount == 1) isPlaceholder = true;
                 }
-                if (!isPlaceholder && !string.IsNullOrWhiteSpace(smtpAddress))
+                if (!isPlaceholder && !string.IsNullOrWhiteSpace(hint))
                 {
-                    string smtpLower = smtpAddress.Trim().ToLowerInvariant();
+                    string hintLower = hint.Trim().ToLowerInvariant();
                     // Both sides are lower-cased, so this compare ignores case.
-                    if (lower == smtpLower || lower == ResourceStrings.GetText60() + smtpLower)
+                    if (lower == hintLower || lower == ResourceStrings.GetText60() + hintLower)
                         isPlaceholder = true;
                 }
                 if (!isPlaceholder)
-                    return oe;
+                    return trimmedName;
             }
 
-            string emailSource = !string.IsNullOrWhiteSpace(actorEmail) ? actorEmail : recipientEmail;
-            if (string.IsNullOrWhiteSpace(emailSource))
-                return originalEmail;
+            string source = !string.IsNullOrWhiteSpace(primaryPath) ? primaryPath : fallbackPath;
+            if (string.IsNullOrWhiteSpace(source))
+                return name;
 
-            emailSource = emailSource.TrimEnd('\\', '/');
-            int lastBs = emailSource.LastIndexOf('\\');
-            int lastFs = emailSource.LastIndexOf('/');
+            source = source.TrimEnd('\\', '/');
+            int lastBs = source.LastIndexOf('\\');
+            int lastFs = source.LastIndexOf('/');
             int stripIdx = Math.Max(lastBs, lastFs);
-            if (stripIdx >= 0 && stripIdx < emailSource.Length - 1)
+            if (stripIdx >= 0 && stripIdx < source.Length - 1)
             {
-                string result = emailSource[(stripIdx + 1)..];
-                return string.IsNullOrWhiteSpace(result) ? originalEmail : result;
+                string result = source[(stripIdx + 1)..];
+                return string.IsNullOrWhiteSpace(result) ? name : result;
             }
             // A source made only of separators trims to "" and returns "".
-            return emailSource;
+            return source;
         }
 
-        internal static string AppendDefaultSuffix(string emailOrLegacyDN)
+        internal static string AppendDefaultSuffix(string value)
         {
-            return emailOrLegacyDN + ResourceStrings.GetText61();
+            return value + ResourceStrings.GetText61();
         }
 
         internal static string TrimQuotes(string raw)
@@ -504,36 +504,36 @@ namespace App.Exports
             return ResourceStrings.GetText54();
         }
 
-        internal static bool IsPlaceholder(string logonType)
+        internal static bool IsPlaceholder(string value)
         {
             // Null is false. Both compares ignore case.
-            return logonType != null &&
-                   (logonType.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
-                    logonType.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
+            return value != null &&
+                   (value.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
+                    value.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
         }
 
-        internal static string GetFolderName(string smtpAddress)
+        internal static string GetFolderName(string path)
         {
             // Unlike GetTrailingSegment, this trims whitespace first and returns the empty marker
             // rather than null.
-            if (string.IsNullOrWhiteSpace(smtpAddress)) return ResourceStrings.GetText54();
-            string trimmed = smtpAddress.Trim().TrimEnd('\\', '/');
+            if (string.IsNullOrWhiteSpace(path)) return ResourceStrings.GetText54();
+            string trimmed = path.Trim().TrimEnd('\\', '/');
             int lastBs = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
             if (lastBs < 0 || lastBs >= trimmed.Length - 1) return trimmed;
             return trimmed[(lastBs + 1)..];
         }
 
-        internal static bool IsReservedName(string logonType)
+        internal static bool IsReservedName(string value)
         {
-            return logonType != null &&
-                   (logonType.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
-                    logonType.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
+            return value != null &&
+                   (value.Equals(ResourceStrings.GetText63(), StringComparison.OrdinalIgnoreCase) ||
+                    value.Equals(ResourceStrings.GetText64(), StringComparison.OrdinalIgnoreCase));
         }
 
-        internal static string GetEntryName(string smtpAddress)
+        internal static string GetEntryName(string path)
         {
-            if (string.IsNullOrWhiteSpace(smtpAddress)) return ResourceStrings.GetText54();
-            string trimmed = smtpAddress.Trim().TrimEnd('\\', '/');
+            if (string.IsNullOrWhiteSpace(path)) return ResourceStrings.GetText54();
+            string trimmed = path.Trim().TrimEnd('\\', '/');
             int lastBs = Math.Max(trimmed.LastIndexOf('\\'), trimmed.LastIndexOf('/'));
             if (lastBs < 0 || lastBs >= trimmed.Length - 1) return trimmed;
             return trimmed[(lastBs + 1)..];
@@ -554,9 +554,9 @@ namespace App.Exports
             return v;
         }
 
-        internal static string SanitizeFileName(string body)
+        internal static string SanitizeFileName(string value)
         {
-            return Regex.Replace(body ?? string.Empty, ResourceStrings.GetText65(), ResourceStrings.GetText54());
+            return Regex.Replace(value ?? string.Empty, ResourceStrings.GetText65(), ResourceStrings.GetText54());
         }
 
         internal static string EscapeCsvValue(string v)

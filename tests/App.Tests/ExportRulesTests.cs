@@ -11,39 +11,39 @@ namespace App.Tests;
 public class ExportRulesTests
 {
     [Theory]
-    // The email alone decides, and the text after its last dot is lower-cased.
+    // The name alone decides, and the text after its last dot is lower-cased.
     [InlineData("Report.Final.PDF", null, null, null, "pdf")]
     // With an extension present and no '@' anywhere, an accepted hint wins.
     [InlineData("a.txt", null, null, " .DOCX), ", "docx")]
-    // A rejected hint falls through to the address chain.
+    // A rejected hint falls through to the name and paths.
     [InlineData("a.txt", null, null, "12", "txt")]
-    // Without an extension on the email the hint is not consulted; upn supplies the name.
+    // Without an extension on the name the hint is not consulted; primaryPath supplies it.
     [InlineData("a.", "x.txt", null, "docx", "txt")]
-    // An email holding a separator is skipped for upn's last segment.
+    // A name holding a separator is skipped for primaryPath's last segment.
     [InlineData(@"C:\x\y", @"C:\dir\file.Log", null, null, "log")]
-    // legacyName is reached only when upn is blank.
+    // fallbackPath is reached only when primaryPath is blank.
     [InlineData(null, " ", @"D:\old\name.cfg", null, "cfg")]
-    // A purely numeric email is skipped, and nothing else is left.
+    // A purely numeric name is skipped, and nothing else is left.
     [InlineData("1.2", null, null, null, null)]
     // A leading dot yields no extension.
     [InlineData(null, ".cfg", null, null, null)]
-    public void ResolveFileName_FollowsItsPrecedence(string? email, string? upn, string? legacyName, string? hint, string? expected)
+    public void ResolveFileName_FollowsItsPrecedence(string? name, string? primaryPath, string? fallbackPath, string? hint, string? expected)
     {
-        Assert.Equal(expected, ExportEndpoints.ResolveFileName(email!, upn!, legacyName!, hint!));
+        Assert.Equal(expected, ExportEndpoints.ResolveFileName(name!, primaryPath!, fallbackPath!, hint!));
     }
 
     [Theory]
     [InlineData("a.b", null, true)]
     [InlineData(".b", null, false)]
     [InlineData("a b.c", null, false)]
-    // A non-blank email without separators decides alone, even when it fails.
+    // A non-blank name without separators decides alone, even when it fails.
     [InlineData("a.", "x.txt", false)]
-    // Otherwise the leaf of upn is tested, trailing separators trimmed.
+    // Otherwise the leaf of primaryPath is tested, trailing separators trimmed.
     [InlineData(null, @"C:\dir\f.txt\", true)]
     [InlineData(@"C:\d.x\file", null, false)]
-    public void HasFileExtension_ChecksEmailElseLeaf(string? email, string? upn, bool expected)
+    public void HasFileExtension_ChecksNameElseLeaf(string? name, string? primaryPath, bool expected)
     {
-        Assert.Equal(expected, ExportEndpoints.HasFileExtension(email!, upn!, null!));
+        Assert.Equal(expected, ExportEndpoints.HasFileExtension(name!, primaryPath!, null!));
     }
 
     [Theory]
