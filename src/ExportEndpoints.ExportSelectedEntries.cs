@@ -15,7 +15,7 @@ namespace App.Exports
     {
 private sealed partial class ExportClosure
 {
-internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.Http.IResult> ExportStateMachine6(QueryContext Source, global::Microsoft.AspNetCore.Http.HttpRequest Request)
+internal async Task<IResult> ExportSelectedEntriesAsync(QueryContext source, HttpRequest request)
 {
     bool IncludeDetails;
     List<long>? Ids;
@@ -29,16 +29,16 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
     string fifthDateColumn;
     string sixthDateColumn;
     ExportSnapshot Snapshot = new ExportSnapshot();
-    Snapshot.Cache = Source;
-    if(Source.GetDatabasePath() is null)
-        return Microsoft.AspNetCore.Http.Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
-    Request.EnableBuffering();
+    Snapshot.Cache = source;
+    if(source.GetDatabasePath() is null)
+        return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText160()));
+    request.EnableBuffering();
     string body = ResourceStrings.GetText54();
-    using(StreamReader BodyReader = new StreamReader(Request.Body, Encoding.UTF8, detectEncodingFromByteOrderMarks:true, 
+    using(StreamReader BodyReader = new StreamReader(request.Body, Encoding.UTF8, detectEncodingFromByteOrderMarks:true, 
     bufferSize:-1, leaveOpen:true))
     {
         body = await BodyReader.ReadToEndAsync();
-        Request.Body.Position = 0;
+        request.Body.Position = 0;
     }
     List<long>? requestedIds = null;
     if(!string.IsNullOrWhiteSpace(body))
@@ -46,38 +46,38 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
         string text = body.Trim();
         try
         {
-            using(System.Text.Json.JsonDocument document = System.Text.Json.JsonDocument.Parse(text))
+            using(JsonDocument document = JsonDocument.Parse(text))
             {
-                System.Text.Json.JsonElement root = document.RootElement;
+                JsonElement root = document.RootElement;
                 List<long> parsedIds = new List<long>();
-                global::System.Text.Json.JsonElement idsElement;
-                if(root.ValueKind is global::System.Text.Json.JsonValueKind.Object && root.TryGetProperty(ResourceStrings.GetText307(), out idsElement) && idsElement.ValueKind is global::System.Text.Json.JsonValueKind.Array)
+                JsonElement idsElement;
+                if(root.ValueKind is JsonValueKind.Object && root.TryGetProperty(ResourceStrings.GetText307(), out idsElement) && idsElement.ValueKind is JsonValueKind.Array)
                 {
-                    foreach(System.Text.Json.JsonElement item in idsElement.EnumerateArray())
+                    foreach(JsonElement item in idsElement.EnumerateArray())
                     {
                         long number;
                         long parsed;
-                        if(item.ValueKind is global::System.Text.Json.JsonValueKind.Number && item.TryGetInt64(out number))
-                            parsedIds.Add(item:number);
-                        else if(item.ValueKind is global::System.Text.Json.JsonValueKind.String && long.TryParse(item.GetString(), out parsed))
-                            parsedIds.Add(item:parsed);
+                        if(item.ValueKind is JsonValueKind.Number && item.TryGetInt64(out number))
+                            parsedIds.Add(number);
+                        else if(item.ValueKind is JsonValueKind.String && long.TryParse(item.GetString(), out parsed))
+                            parsedIds.Add(parsed);
                     }
                 }
                 else
                 {
-                    System.Text.Json.JsonElement listElement;
+                    JsonElement listElement;
                     string listText;
                     string[] parts;
-                    if(root.ValueKind is global::System.Text.Json.JsonValueKind.Object && root.TryGetProperty(ResourceStrings.GetText308(), out listElement) && listElement.ValueKind is global::System.Text.Json.JsonValueKind.String)
+                    if(root.ValueKind is JsonValueKind.Object && root.TryGetProperty(ResourceStrings.GetText308(), out listElement) && listElement.ValueKind is JsonValueKind.String)
                     {
                         listText = listElement.GetString() ?? ResourceStrings.GetText54();
-                        parts = listText.Split(',', global::System.StringSplitOptions.RemoveEmptyEntries | global::System.StringSplitOptions.TrimEntries);
+                        parts = listText.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                         foreach(string part in parts)
                         {
                             long partId;
                             if(long.TryParse(part, out partId))
                             {
-                                parsedIds.Add(item:partId);
+                                parsedIds.Add(partId);
                             }
                         }
                     }
@@ -88,21 +88,21 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
         }
         catch {}
     }
-    Ids = Source.Entries.Values.Where(FileSelectors.IsIncluded).Select(FileSelectors.GetId).Distinct().ToList();
+    Ids = source.Entries.Values.Where(FileSelectors.IsIncluded).Select(FileSelectors.GetId).Distinct().ToList();
     if(requestedIds is not null && requestedIds.Count > 0)
     {
         HashSet<long> selectedIds = requestedIds.ToHashSet();
-        Ids = Ids.Where(new System.Func<long, bool>(selectedIds.Contains)).ToList();
+        Ids = Ids.Where(selectedIds.Contains).ToList();
     }
     if(Ids.Count is 0)
-        return Microsoft.AspNetCore.Http.Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText280()));
-    Microsoft.AspNetCore.Http.IQueryCollection query = Request.Query;
+        return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText280()));
+    IQueryCollection query = request.Query;
     Format = query[ResourceStrings.GetText281()].ToString().ToLowerInvariant();
     if(Format != ResourceStrings.GetText282())
         Format = ResourceStrings.GetText283();
     HasNameColumns = query[ResourceStrings.GetText284()] != ResourceStrings.GetText285();
     IncludeDetails = query[ResourceStrings.GetText286()] != ResourceStrings.GetText285();
-    bool idsOnly = (query[ResourceStrings.GetText287()] == ResourceStrings.GetText288());
+    bool idsOnly = query[ResourceStrings.GetText287()] == ResourceStrings.GetText288();
     Mode = query[ResourceStrings.GetText289()].ToString().ToLowerInvariant();
     if(Mode != ResourceStrings.GetText49() && Mode != ResourceStrings.GetText50())
         Mode = ResourceStrings.GetText290();
@@ -116,30 +116,30 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
     {
         if(Format == ResourceStrings.GetText282())
         {
-            List<IdWrapper<long>> wrappedIds = Ids.Select(new System.Func<long, IdWrapper<long>>(FileSelectors.WrapId)).ToList();
-            string json = System.Text.Json.JsonSerializer.Serialize(wrappedIds, new global::System.Text.Json.JsonSerializerOptions
+            List<IdWrapper<long>> wrappedIds = Ids.Select(FileSelectors.WrapId).ToList();
+            string json = JsonSerializer.Serialize(wrappedIds, new JsonSerializerOptions
             {
                 WriteIndented = true
             });
-            byte[] jsonBytes = System.Text.Encoding.UTF8.GetBytes(json);
-            string jsonFileName = $"{ResourceStrings.GetText297()}{System.DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText299()}";
-            return Microsoft.AspNetCore.Http.Results.File(jsonBytes, ResourceStrings.GetText300(), jsonFileName);
+            byte[] jsonBytes = Encoding.UTF8.GetBytes(json);
+            string jsonFileName = $"{ResourceStrings.GetText297()}{DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText299()}";
+            return Results.File(jsonBytes, ResourceStrings.GetText300(), jsonFileName);
         }
         else
         {
-            System.Text.StringBuilder idLines = new System.Text.StringBuilder();
+            StringBuilder idLines = new StringBuilder();
             idLines.AppendLine(ResourceStrings.GetText155());
             foreach(long id in Ids)
                 idLines.AppendLine(id.ToString());
-            byte[] csvBytes = System.Text.Encoding.UTF8.GetBytes(idLines.ToString());
-            string csvFileName = $"{ResourceStrings.GetText297()}{System.DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText301()}";
-            return Microsoft.AspNetCore.Http.Results.File(csvBytes, ResourceStrings.GetText302(), csvFileName);
+            byte[] csvBytes = Encoding.UTF8.GetBytes(idLines.ToString());
+            string csvFileName = $"{ResourceStrings.GetText297()}{DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText301()}";
+            return Results.File(csvBytes, ResourceStrings.GetText302(), csvFileName);
         }
     }
-    System.Collections.Generic.IEnumerable<string> fieldNames = Ids.Select(new System.Func<long, Account>(Snapshot.FindEntry))
+    IEnumerable<string> fieldNames = Ids.Select(Snapshot.FindEntry)
         .Where(FileSelectors.HasFields).SelectMany(FileSelectors.GetFieldNames).Distinct();
     List<string> FilterNames = fieldNames.OrderBy(FileSelectors.OrderKey).ToList();
-    using(SqliteConnection Connection = new SqliteConnection(ResourceStrings.GetText135() + Source.GetDatabasePath()))
+    using(SqliteConnection Connection = new SqliteConnection(ResourceStrings.GetText135() + source.GetDatabasePath()))
     {
         await Connection.OpenAsync();
         string idList = string.Join(ResourceStrings.GetText303(), Ids);
@@ -149,7 +149,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
             Command.CommandText = sql;
             if (Format == ResourceStrings.GetText282())
             {
-                List<global::System.Collections.Generic.Dictionary<string, object>> Rows = new List<global::System.Collections.Generic.Dictionary<string, object>>();
+                List<Dictionary<string, object>> Rows = new List<Dictionary<string, object>>();
                 using(SqliteDataReader Reader = await Command.ExecuteReaderAsync())
                 {
                     while(await Reader.ReadAsync())
@@ -169,10 +169,10 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         string? fifthDate = Reader[ResourceStrings.GetText252()] as string;
                         string? sixthDate = Reader[ResourceStrings.GetText253()] as string;
                         Account? entry;
-                        Source.Entries.TryGetValue(id, out entry);
+                        source.Entries.TryGetValue(id, out entry);
                         string label = entry?.GetLabel() ?? ResourceStrings.GetText54();
-                        System.Collections.Generic.List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
-                        global::System.Collections.Generic.Dictionary<string, object> row = new System.Collections.Generic.Dictionary<string, object>
+                        List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
+                        Dictionary<string, object> row = new Dictionary<string, object>
                         {
                             [ResourceStrings.GetText155()] = id, [ResourceStrings.GetText306()] = label
                         };
@@ -202,7 +202,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                                 }
                             if(match is not null)
                             {
-                                if(string.Equals(match.GetExtra(), ResourceStrings.GetText50(), System.StringComparison.OrdinalIgnoreCase))
+                                if(string.Equals(match.GetExtra(), ResourceStrings.GetText50(), StringComparison.OrdinalIgnoreCase))
                                     row[filterName] = ExportEndpoints.FormatIsoDate(match.GetValue(), Mode);
                                 else
                                     row[filterName] = match.GetValue();
@@ -213,18 +213,18 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         Rows.Add(row);
                     }
                 }
-                string json = System.Text.Json.JsonSerializer.Serialize(Rows, new System.Text.Json.JsonSerializerOptions
+                string json = JsonSerializer.Serialize(Rows, new JsonSerializerOptions
                 {
                     WriteIndented = true
                 });
-                byte[] jsonBytes = System.Text.Encoding.UTF8.GetBytes(json);
-                string jsonFileName = $"{ResourceStrings.GetText297()}{System.DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText299()}";
-                return Microsoft.AspNetCore.Http.Results.File(jsonBytes, ResourceStrings.GetText300(), jsonFileName);
+                byte[] jsonBytes = Encoding.UTF8.GetBytes(json);
+                string jsonFileName = $"{ResourceStrings.GetText297()}{DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText299()}";
+                return Results.File(jsonBytes, ResourceStrings.GetText300(), jsonFileName);
             }
             else
             {
-                global::System.Text.StringBuilder Output = new global::System.Text.StringBuilder();
-                System.Collections.Generic.List<string> headers = new List<string>
+                StringBuilder Output = new StringBuilder();
+                List<string> headers = new List<string>
                 {
                     ResourceStrings.GetText155()
                 };
@@ -239,7 +239,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                 headers.Add(ResourceStrings.GetText306());
                 foreach(string columnName in FilterNames)
                     headers.Add(columnName);
-                Output.AppendLine(string.Join(ResourceStrings.GetText303(), headers.Select(new System.Func<string, string>(ExportEndpoints.EscapeCsvValue))));
+                Output.AppendLine(string.Join(ResourceStrings.GetText303(), headers.Select(ExportEndpoints.EscapeCsvValue)));
                 using(SqliteDataReader Reader = await Command.ExecuteReaderAsync())
                 {
                     while(await Reader.ReadAsync())
@@ -252,9 +252,9 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         string displayName = ExportEndpoints.GetDisplayName(path, folder, name, fileName) ?? path ?? ResourceStrings.GetText54();
                         string resolvedName = ExportEndpoints.ResolveFileName(displayName, folder, name, fileName) ?? ResourceStrings.GetText54();
                         Account? entry;
-                        Source.Entries.TryGetValue(id, out entry);
+                        source.Entries.TryGetValue(id, out entry);
                         string label = entry?.GetLabel() ?? ResourceStrings.GetText54();
-                        System.Collections.Generic.List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
+                        List<KeyedValue> fields = entry?.Fields ?? new List<KeyedValue>();
                         List<string> cells = new List<string>
                         {
                             id.ToString()
@@ -286,7 +286,7 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                                 }
                             if(match is not null)
                             {
-                                string? value = string.Equals(match.GetExtra(), ResourceStrings.GetText50(), global::System.StringComparison.OrdinalIgnoreCase) ? ExportEndpoints.FormatIsoDate(match.GetValue(), Mode) : match.GetValue() ?? ResourceStrings.GetText54();
+                                string? value = string.Equals(match.GetExtra(), ResourceStrings.GetText50(), StringComparison.OrdinalIgnoreCase) ? ExportEndpoints.FormatIsoDate(match.GetValue(), Mode) : match.GetValue() ?? ResourceStrings.GetText54();
                                 cells.Add(ExportEndpoints.EscapeCsvValue(value));
                             }
                             else
@@ -295,9 +295,9 @@ internal async global::System.Threading.Tasks.Task<global::Microsoft.AspNetCore.
                         Output.AppendLine(string.Join(ResourceStrings.GetText303(), cells)); 
                     } 
                 }
-                byte[] csvBytes = System.Text.Encoding.UTF8.GetBytes(Output.ToString());
-                string csvFileName = $"{ResourceStrings.GetText297()}{System.DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText301()}";
-                return Microsoft.AspNetCore.Http.Results.File(csvBytes, ResourceStrings.GetText302(), csvFileName);
+                byte[] csvBytes = Encoding.UTF8.GetBytes(Output.ToString());
+                string csvFileName = $"{ResourceStrings.GetText297()}{DateTime.UtcNow.ToString(ResourceStrings.GetText298())}{ResourceStrings.GetText301()}";
+                return Results.File(csvBytes, ResourceStrings.GetText302(), csvFileName);
             }
         }
     }
