@@ -15,9 +15,9 @@ namespace App.Exports
         /// The connection is disposed when the method returns, after every command below has run on
         /// it.
         /// </summary>
-        public static async Task InitializeAsync(string connectionString)
+        public static async Task InitializeAsync(string databasePath)
         {
-            using var connection = await SqliteSetup.OpenConnectionAsync(connectionString);
+            using var connection = await SqliteSetup.OpenConnectionAsync(databasePath);
 
             using (var command = connection.CreateCommand())
             {

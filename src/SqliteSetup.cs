@@ -46,9 +46,9 @@ internal static class SqliteSetup
             connection.CreateCollation(name, CompareNullable);
     }
 
-    public static async Task<SqliteConnection> OpenConnectionAsync(string connectionString)
+    public static async Task<SqliteConnection> OpenConnectionAsync(string databasePath)
     {
-        var connection = new SqliteConnection(ResourceStrings.GetText135() + connectionString);
+        var connection = new SqliteConnection(ResourceStrings.GetText135() + databasePath);
         // Collations are attached before opening. The caller owns the returned connection and must
         // dispose it.
         RegisterCollations(connection);
