@@ -13,9 +13,9 @@ namespace App.Exports
             if (context.GetLabel() == null) return Results.BadRequest(new ErrorBody<string>(ResourceStrings.GetText271()));
 
             int pageValue, sizeValue;
-            int pg = int.TryParse((string?)request.Query[ResourceStrings.GetText238()], out pageValue) && pageValue > 0 ? pageValue : 1;
-            int pp = int.TryParse((string?)request.Query[ResourceStrings.GetText239()], out sizeValue) && sizeValue > 0 && sizeValue <= 5000 ? sizeValue : 200;
-            string? search = (string?)request.Query[ResourceStrings.GetText240()];
+            int page = int.TryParse(request.Query[ResourceStrings.GetText238()], out pageValue) && pageValue > 0 ? pageValue : 1;
+            int pageSize = int.TryParse(request.Query[ResourceStrings.GetText239()], out sizeValue) && sizeValue > 0 && sizeValue <= 5000 ? sizeValue : 200;
+            string? search = request.Query[ResourceStrings.GetText240()];
 
             await using var connection = await SqliteSetup.OpenConnectionAsync(context.GetLabel()!);
             
@@ -31,8 +31,7 @@ namespace App.Exports
                 {
                     cmd.CommandText = ResourceStrings.GetText272();
                 }
-                var xr = await cmd.ExecuteScalarAsync();
-                total = Convert.ToInt64(xr ?? 0);
+                total = Convert.ToInt64(await cmd.ExecuteScalarAsync() ?? 0);
             }
 
             var rows = new List<object>();
@@ -47,8 +46,8 @@ namespace App.Exports
                 {
                     cmd.CommandText = ResourceStrings.GetText339();
                 }
-                cmd.Parameters.AddWithValue(ResourceStrings.GetText263(), pp);
-                cmd.Parameters.AddWithValue(ResourceStrings.GetText264(), (pg - 1) * pp);
+                cmd.Parameters.AddWithValue(ResourceStrings.GetText263(), pageSize);
+                cmd.Parameters.AddWithValue(ResourceStrings.GetText264(), (page - 1) * pageSize);
                 
                 await using var reader = await cmd.ExecuteReaderAsync();
                 while (await reader.ReadAsync())
@@ -106,11 +105,11 @@ namespace App.Exports
                 if (parsedBits.Value == 0) bittinessStr = ResourceStrings.GetText54();
                 else
                 {
-                    var cfls = new List<string>();
-                    if ((parsedBits.Value & 0x01L) != 0) cfls.Add(ResourceStrings.GetText67());
-                    if ((parsedBits.Value & 0x02L) != 0) cfls.Add(ResourceStrings.GetText68());
-                    if ((parsedBits.Value & 0x04L) != 0) cfls.Add(ResourceStrings.GetText69());
-                    bittinessStr = cfls.Count > 0 ? string.Join(ResourceStrings.GetText71(), cfls) : $"{ResourceStrings.GetText70()}{parsedBits.Value}";
+                    var flagNames = new List<string>();
+                    if ((parsedBits.Value & 0x01L) != 0) flagNames.Add(ResourceStrings.GetText67());
+                    if ((parsedBits.Value & 0x02L) != 0) flagNames.Add(ResourceStrings.GetText68());
+                    if ((parsedBits.Value & 0x04L) != 0) flagNames.Add(ResourceStrings.GetText69());
+                    bittinessStr = flagNames.Count > 0 ? string.Join(ResourceStrings.GetText71(), flagNames) : $"{ResourceStrings.GetText70()}{parsedBits.Value}";
                 }
             }
             return (userBits, bittinessStr);
